@@ -1,0 +1,5 @@
+using UnityEngine;
+/// <summary>
+/// Receives the clicked object.
+/// </summary>
+public delegate void ClickDelegate(GameObject gameObject);

@@ -1,0 +1,11 @@
+namespace DaldeVel.Manager.Data
+{
+	public enum LeaderboardType
+	{
+		/// <summary>
+		/// Leaderboard scope, friends only or everyone.
+		/// </summary>
+		Friends,
+		General
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using IxdaLia.Util;
+using IxdaLia.Game.Camera;
+
+namespace IxdaLia.Game.Car {
+	/// <summary>
+	/// Entry state for the car when the level starts.
+	/// </summary>
+	public class CarAutoMoveState : CarMovingState {
+
+		CameraBehaviour cam;
+		
+		public override void Begin () {
+			cam = CameraBehaviour.Current;
+		}
+
+		public override void Update () {
+			// stop when at given the point X
+			if (Entity.transform.position.x >= cam.transform.position.x + cam.MaxBounds.width) {
+				StateMachine.ChangeState(new CarIdleState());
+			}
+			else {
+				Move ();			
+				AdjustRotation();
+			}
+		}
+	}
+	
+}
