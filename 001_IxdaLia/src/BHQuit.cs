@@ -131,8 +131,9 @@ public class BHQuit
                 alert.OnResume = (button) =>
                 {
                     // Resume destroys the button's parent object without calling onClose, so Count
-                    // stays raised.
+                    // is lowered here.
                     UnityEngine.Object.Destroy(button.transform.parent.gameObject);
+                    BHQuit.Singleton.Count--;
                     resume();
                 };
             }

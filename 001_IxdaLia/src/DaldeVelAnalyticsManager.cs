@@ -143,7 +143,7 @@ public class DaldeVelAnalyticsManager : MonoBehaviour {
 	}
 
 	private void OnApplicationPause(bool focus) {
-		if (focus) {
+		if (!focus) {
 			RegisterStartSession();
 		} else {
 			RegisterEndSession(true);

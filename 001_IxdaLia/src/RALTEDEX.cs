@@ -66,7 +66,8 @@ using DaldeVel.Manager.Data;
 		/// </summary>
 		public void Initialize()
         {
-			
+			// Creates the BHAPI object now, so its LateUpdate pump runs BHIAP and the saga callbacks.
+			this.BHAPIBehaviour.enabled = true;
             this.InitializeEtcetera();
             this.InitializeChartboost();
             this.InitializeAppleStoreKit();

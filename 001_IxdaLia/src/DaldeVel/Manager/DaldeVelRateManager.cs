@@ -34,11 +34,11 @@ namespace DaldeVel.Manager
             string appversion = string.Empty;
             if (DaldeVelLoadSaveManager.Singleton.Contains("rate.lastVersion"))
             {
-                // The check is on "rate.lastVersion" but the read is from "rate.AppVersion".
-                appversion = DaldeVelLoadSaveManager.Singleton.GetElement<string>("rate.AppVersion");
+                // The version Rate stored when the player last rated.
+                appversion = DaldeVelLoadSaveManager.Singleton.GetElement<string>("rate.lastVersion");
             }
 
-            string currentAppVersion = DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "General.AppVersion");
+            string currentAppVersion = DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "General.version");
 
             if (currentAppVersion.Equals(appversion))
                 return false;

@@ -51,8 +51,8 @@ namespace IxdaLia.Game
         {
             VictoryCondition vc = IxdaLia.Manager.GameManager.CurrentLevel.victoryCondition;
             bool v = true;
-            // With no condition or NOTHING, finishing always wins.
-            if(vc != null && vc.type != VictoryConditionType.NOTHING)
+            // With no condition or NONE, finishing always wins.
+            if(vc != null && vc.type != VictoryConditionType.NONE)
             {
                 switch(vc.type)
                 {

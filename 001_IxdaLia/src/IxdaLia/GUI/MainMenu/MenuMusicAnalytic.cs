@@ -10,7 +10,7 @@ namespace IxdaLia.GUI.MainMenu
 	{
 		private void OnClick()
 		{
-			AnalyticsManager.MainMenu.OnChangeSound.LogEvent(
+			AnalyticsManager.MainMenu.OnChangeMusic.LogEvent(
 					new FlurryEvent.Param("state", GameManager.Options.IsMusicActive ? "on" : "off"));
 		}
 	}

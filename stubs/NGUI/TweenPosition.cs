@@ -1,0 +1,53 @@
+// Replaces NGUI's TweenPosition: tweens the local position from one point to another.
+using UnityEngine;
+
+public class TweenPosition : UITweener
+{
+	public Vector3 from;
+	public Vector3 to;
+
+	Vector3 position
+	{
+		get { return transform.localPosition; }
+		set { transform.localPosition = value; }
+	}
+
+	protected override void OnUpdate (float factor, bool isFinished)
+	{
+		position = from * (1f - factor) + to * factor;
+	}
+
+	/// <summary>
+	/// Tweens go from where it is now to pos; a duration of zero or less moves it at once.
+	/// </summary>
+	public static TweenPosition Begin (GameObject go, float duration, Vector3 pos)
+	{
+		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
+		comp.from = comp.position;
+		comp.to = pos;
+		FinishAtOnce(comp, duration);
+		return comp;
+	}
+
+	/// <summary>
+	/// Tweens go from one given point to another; a duration of zero or less puts it at the end
+	/// at once.
+	/// </summary>
+	public static TweenPosition Begin (GameObject go, float duration, Vector3 from, Vector3 to)
+	{
+		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
+		comp.from = from;
+		comp.to = to;
+		FinishAtOnce(comp, duration);
+		return comp;
+	}
+
+	static void FinishAtOnce (UITweener comp, float duration)
+	{
+		if (duration <= 0f)
+		{
+			comp.Sample(1f, true);
+			comp.enabled = false;
+		}
+	}
+}

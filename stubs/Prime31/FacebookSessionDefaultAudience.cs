@@ -1,0 +1,5 @@
+// Stands in for Prime31's FacebookSessionDefaultAudience: who sees what the app publishes.
+public enum FacebookSessionDefaultAudience
+{
+	Friends
+}

@@ -1,0 +1,91 @@
+// Stand-in for the Unity engine: WWW, a real HTTP GET through HttpClient (which honours http_proxy).
+using System;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// The request runs on a background task; a coroutine that yields this waits until isDone.
+	/// </summary>
+	public sealed class WWW : YieldInstruction
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+
+		readonly object gate = new object();
+		bool done;
+		string failure;
+		byte[] body = new byte[0];
+
+		public WWW(string url)
+		{
+			Task.Run(() => Get(url));
+		}
+
+		public bool isDone
+		{
+			get
+			{
+				lock (gate)
+					return done;
+			}
+		}
+
+		/// <summary>
+		/// Null while running and after a good answer; the failure otherwise.
+		/// </summary>
+		public string error
+		{
+			get
+			{
+				lock (gate)
+					return failure;
+			}
+		}
+
+		public byte[] bytes
+		{
+			get
+			{
+				lock (gate)
+					return body;
+			}
+		}
+
+		public string text
+		{
+			get { return Encoding.UTF8.GetString(bytes); }
+		}
+
+		internal override bool KeepWaiting
+		{
+			get { return !isDone; }
+		}
+
+		async Task Get(string address)
+		{
+			string err = null;
+			byte[] data = new byte[0];
+			try
+			{
+				using (HttpResponseMessage response = await client.GetAsync(address).ConfigureAwait(false))
+				{
+					data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+					if (!response.IsSuccessStatusCode)
+						err = (int)response.StatusCode + " " + response.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				err = e.Message;
+			}
+			lock (gate)
+			{
+				body = data;
+				failure = err;
+				done = true;
+			}
+		}
+	}
+}
