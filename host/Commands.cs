@@ -12,7 +12,7 @@ namespace IxdaLiaHost
 {
 	/// <summary>
 	/// The typed commands: frames, click, touch, tap, key, select, pause, resume, screen, status,
-	/// wait, quit, and tree (an object's hierarchy, for looking closer). Each line is echoed with
+	/// wait and quit. Each line is echoed with
 	/// "> " first, so a transcript reads in order; blank lines and "#" comments are skipped.
 	/// </summary>
 	public static class Commands
@@ -48,7 +48,6 @@ namespace IxdaLiaHost
 				case "status": Status(); break;
 				case "wait": Wait(rest); break;
 				case "quit": Host.Quit(); return false;
-				case "tree": Tree(rest); break;
 				default: Print("unknown command: " + cmd); break;
 				}
 			}
@@ -199,30 +198,6 @@ namespace IxdaLiaHost
 		{
 			Collider col = t.GetComponent<Collider>();
 			return col && col.enabled && !col.isTrigger;
-		}
-
-		static void Tree(string name)
-		{
-			Transform found = Roots().SelectMany(Walk).FirstOrDefault(t => t.name == name);
-			if(found)
-				Tree(found, 0);
-			else
-				Print("no active object named " + name);
-		}
-
-		/// <summary>
-		/// Each object with its local position and components (disabled ones marked), inactive
-		/// children included.
-		/// </summary>
-		static void Tree(Transform t, int depth)
-		{
-			var comps = string.Join(",", t.GetComponents<Component>().Select(c => c.GetType().Name + (c is Behaviour && !((Behaviour)c).enabled ? "(off)" : "")));
-			Camera cam = t.GetComponent<Camera>();
-			if(cam)
-				comps += string.Format(" (size {0}, rect {1})", F(cam.orthographicSize), cam.rect);
-			Print(new string(' ', depth * 2) + t.name + (t.gameObject.activeSelf ? "" : " (inactive)") + " " + t.localPosition + " " + comps);
-			foreach(Transform child in t)
-				Tree(child, depth + 1);
 		}
 
 		// ---- screen

@@ -45,6 +45,7 @@ namespace IxdaLia.Tests.Game
 				// Each root with its components ("BHAPI:Transform,BHAPIBehaviour").
 				BootRoots.AddRange(Live<Transform>().Where(t => t.parent == null).Select(t =>
 					t.name + ":" + string.Join(",", t.GetComponents<Component>().Select(c => c.GetType().Name))));
+				Host.Output = line => { };
 			}
 			Clean();
 			Host.Output = Output.Add;
@@ -66,7 +67,7 @@ namespace IxdaLia.Tests.Game
 			GameManager.Character.CurrentChest = 0;
 			GameManager.Character.CurrentLegs = 0;
 			GameManager.Upgrades.LastSceneWasMenu = false;
-			// The analytics session, as the boot starts it (other tests may have ended it).
+			// Analytics on, as the boot turns them on (other tests may have turned them off).
 			RALTEDEX.Singleton.InitializeFlurry();
 		}
 

@@ -3,7 +3,6 @@ using IxdaLia.Data;
 using IxdaLia.Game;
 using IxdaLia.Game.Car;
 using IxdaLia.Game.Caroneiros;
-using IxdaLia.Game.Caroneiros.Effects;
 using IxdaLia.Manager;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -24,9 +23,9 @@ namespace IxdaLia.Tests.Game
 		[Fact]
 		public void BootStartsTheServicesPlaysTheSplashAndOpensTheMainMenu()
 		{
-			string session = BootOutput.FirstOrDefault(l => l.StartsWith("Flurry: startSession("));
-			Assert.NotNull(session);
-			string key = session.Substring("Flurry: startSession(".Length).Split(',')[0];
+			string start = BootOutput.FirstOrDefault(l => l.StartsWith("Flurry: startSession("));
+			Assert.NotNull(start);
+			string key = start.Substring("Flurry: startSession(".Length).Split(',')[0];
 			Assert.Contains("\"" + key + "\"", Resources.Load<TextAsset>("Constants/BHFlurry").text);
 			Assert.Contains("Facebook: init", BootOutput);
 			Assert.Contains(BootOutput, l => l.StartsWith("Handheld.PlayFullScreenMovie Splash.mp4"));
@@ -169,8 +168,15 @@ namespace IxdaLia.Tests.Game
 		}
 
 		[Fact]
-		public void PlayingALevelDrivesMeetsAHikerSpinsForScoreAndPicksUpCoins()
+		public void PlayingALevelShowsHintsMeetsAHikerSpinsForScoreAndPicksUpCoins()
 		{
+			// The first level's tutorial hints where to touch: dive where the road goes down.
+			StartLevel(0, 0);
+			Assert.False(Shown("TouchTutorial/FingerRight"));
+			Assert.True(FramesUntil(() => Shown("TouchTutorial/FingerRight") &&
+				Text("TouchTutorial/TextRight") == Localized("tutorial.touch"), 600), "no dive hint");
+			Assert.Equal("finger_down", SpriteName("TouchTutorial/FingerRight"));
+
 			GameSceneManager scene = StartLevel(0, 3);
 			CarBehaviour car = CarBehaviour.Current;
 			Assert.Equal(Level(0, 3).startDistance, car.transform.position.x, 0.5f);
@@ -223,9 +229,10 @@ namespace IxdaLia.Tests.Game
 			Assert.True(Logged("InGame.OnPauseAction", "action=resume"));
 			Assert.True(FramesUntil(() => scene.FSM.CurrentState is PlayGameState, 60), "still paused");
 			Assert.Equal(1f, Time.timeScale);
-			Assert.True(scene.ElapsedTime < time + 0.2f);
 			Frames(30);
 			Assert.True(CarBehaviour.Current.transform.position.x > x);
+			// Half a second more of play; the time paused is not counted.
+			Assert.InRange(scene.ElapsedTime, time + 0.4f, time + 0.7f);
 
 			// Leaving the app pauses the game as well.
 			Host.ApplicationPause(true);
@@ -254,6 +261,7 @@ namespace IxdaLia.Tests.Game
 			// The popup shows the hikers met, then the counted coins and score.
 			Assert.True(FramesUntil(() => Exists("HikersSection/Grid/WinPopupCaroneiro(Clone)"), 300), "no hikers shown");
 			Assert.Equal(scene.EncounteredCaroneiros.Distinct().Count(), Find("HikersSection/Grid").transform.GetChildCount());
+			Assert.True(FramesUntil(() => Exists("StarsSection/Star1"), 600), "no stars section");
 			Assert.True(FramesUntil(() => Exists("ScoreSection/Coins"), 600), "no score section");
 			Frames(200);
 			Assert.Equal(scene.Coins.ToString(), Text("ScoreSection/Coins"));
@@ -307,7 +315,7 @@ namespace IxdaLia.Tests.Game
 			var list = Find("Language").GetComponent<UIPopupList>();
 			Assert.Equal(new[] { "English", "Portuguese" }, list.items.ToArray());
 			string english = Text("Play/Label");
-			HostGame("select Language Portuguese");
+			Run("select Language Portuguese");
 			Assert.Equal("Portuguese", Localization.instance.currentLanguage);
 			Assert.NotEqual(english, Text("Play/Label"));
 			Assert.Equal(Localized("menu.play"), Text("Play/Label"));
@@ -334,7 +342,7 @@ namespace IxdaLia.Tests.Game
 			Assert.Equal(rect.height, port.camera.orthographicSize, 3);
 		}
 
-		static void HostGame(string line)
+		static void Run(string line)
 		{
 			IxdaLiaHost.HostGame.Run(line);
 		}

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using IxdaLia.Data;
 using IxdaLia.Game;
+using IxdaLia.Game.Camera;
 using IxdaLia.Game.Car;
 using IxdaLia.Game.Caroneiros;
 using IxdaLia.GUI.Upgrade;
@@ -20,14 +21,14 @@ namespace IxdaLia.Tests.Game
 	public class RuleTests : GameTestBase
 	{
 		/// <summary>
-		/// A level of the first world with the given goal and star times (times as written in the
-		/// data, sorted by the game when the level starts).
+		/// A level of the first world with the given goal and star times 10, 20 and 30 s (written
+		/// out of order: the game sorts them when the level starts).
 		/// </summary>
 		static LevelInfo LevelWith(VictoryConditionType type, string parameter, bool useTimes = false)
 		{
 			LevelInfo level = CopyOf(0, 0);
 			level.victoryCondition = new VictoryCondition { type = type, parameter = parameter };
-			level.starTimes = new StarTimes { useTimes = useTimes, time1 = 10, time2 = 20, time3 = 30 };
+			level.starTimes = new StarTimes { useTimes = useTimes, time1 = 20, time2 = 30, time3 = 10 };
 			return level;
 		}
 
@@ -87,6 +88,24 @@ namespace IxdaLia.Tests.Game
 			Assert.True(Exists("Objective/LoseEffect"));
 			Assert.False(GameManager.Upgrades.Available);
 			Assert.Equal(0, Save.GetStarsLevel(0, 0));
+		}
+
+		[Fact]
+		public void TheCarIndicatorShowsWhileTheCarFliesAboveTheScreen()
+		{
+			// The beach's last level launches the car off a steep ramp at its top, higher than the
+			// camera follows it.
+			GameSceneManager scene = StartLevel(1, 2);
+			CarBehaviour car = CarBehaviour.Current;
+			Func<bool> above = () => car.transform.position.y > CameraBehaviour.Current.CurrentBounds.yMax;
+			Assert.False(Shown("CarIndicator/Car"));
+			Assert.True(FramesUntil(above, 900), "the car never leaves the screen");
+			Assert.True(Shown("CarIndicator/Background") && Shown("CarIndicator/Car"));
+			Assert.True(scene.carIndicator.HasLeftScreen);
+			Assert.True(FramesUntil(() => !above(), 600), "the car never comes back");
+			Assert.False(Shown("CarIndicator/Car"));
+			Assert.True(FramesUntil(() => scene.FSM.CurrentState is WinGameState, 1200), "level not won");
+			Assert.Contains(Output, l => l.StartsWith("Flurry: logEvent(InGame.OnFinishLevel") && l.Contains("hasLeftScreen=yes"));
 		}
 
 		[Theory]
