@@ -599,6 +599,7 @@ public class DaldeVelSagaSocialFacade
 							if (fail != null)
 							{
 								Debug.Log("Request Beat Friends Fail "+e);
+								fail(e);
 							}
 						}
 					});

@@ -18,18 +18,6 @@ public class TweenPosition : UITweener
 	}
 
 	/// <summary>
-	/// Tweens go from where it is now to pos; a duration of zero or less moves it at once.
-	/// </summary>
-	public static TweenPosition Begin (GameObject go, float duration, Vector3 pos)
-	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
-		comp.from = comp.position;
-		comp.to = pos;
-		FinishAtOnce(comp, duration);
-		return comp;
-	}
-
-	/// <summary>
 	/// Tweens go from one given point to another; a duration of zero or less puts it at the end
 	/// at once.
 	/// </summary>
@@ -38,16 +26,11 @@ public class TweenPosition : UITweener
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
 		comp.from = from;
 		comp.to = to;
-		FinishAtOnce(comp, duration);
-		return comp;
-	}
-
-	static void FinishAtOnce (UITweener comp, float duration)
-	{
 		if (duration <= 0f)
 		{
 			comp.Sample(1f, true);
 			comp.enabled = false;
 		}
+		return comp;
 	}
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 /// Cells are cellWidth apart along x (growing right) and cellHeight apart along y (growing down),
 /// starting at the grid's own origin. Horizontal fills a row first, Vertical a column first;
 /// maxPerLine (when above 0) starts a new row or column after that many. The layout is made on
-/// Start, on Reposition, and on the next update after repositionNow is set.
+/// Start and on Reposition.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
@@ -17,18 +17,8 @@ public class UIGrid : MonoBehaviour
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool repositionNow = false;
 
 	protected void Start () { Reposition(); }
-
-	protected void Update ()
-	{
-		if (repositionNow)
-		{
-			repositionNow = false;
-			Reposition();
-		}
-	}
 
 	/// <summary>
 	/// Places the active children, ordered by name (ordinal; children with the same name keep

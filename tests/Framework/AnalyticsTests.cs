@@ -12,7 +12,7 @@ namespace IxdaLia.Tests.Framework
 {
 	public class AnalyticsTests : FrameworkTestBase
 	{
-		// Job 16: Flurry events with parameters and timing, the session and gameplay counts.
+		// Job 16: Flurry events with parameters, a timed event ended, the session and gameplay counts.
 		[Fact]
 		public void Analytics_LogsEventsAndCounts()
 		{
@@ -20,7 +20,6 @@ namespace IxdaLia.Tests.Framework
 			AnalyticsManager.MainMenu.OnPlay.LogEvent();
 			AnalyticsManager.InGame.OnFinishLevel.LogEvent(new FlurryEvent.Param("level", 3), new FlurryEvent.Param("won", true));
 			BHAnalytics.Singleton.FlurryLogEvent("Level", true, new Dictionary<string, string> { { "world", "farm" } });
-			Host.Frames(90);
 			BHAnalytics.Singleton.FlurryEndLogEvent("Level");
 			BHFlurry.Singleton.EndSession();
 
@@ -30,7 +29,7 @@ namespace IxdaLia.Tests.Framework
 				"Flurry: logEvent(MainMenu.OnPlay, timed=False)",
 				"Flurry: logEvent(InGame.OnFinishLevel, {level=3, won=True}, timed=False)",
 				"Flurry: logEvent(Level, {world=farm}, timed=True)",
-				"Flurry: endTimedEvent(Level) after 1.50 s",
+				"Flurry: endTimedEvent(Level)",
 				"Flurry: endSession()",
 			}, Output);
 

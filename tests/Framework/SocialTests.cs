@@ -154,17 +154,24 @@ namespace IxdaLia.Tests.Framework
 			Assert.All(picked, friend => Assert.Contains(friend.Id, new[] { "1002", "1003" }));
 		}
 
-		// With world 1 open the player is at level 5: Eva (4) was just passed.
+		// With world 1 open the player is at level 5: Eva (4) was just passed. The first request
+		// of the app's scores fails and is reported to the caller.
 		[Fact]
 		public void BeatFriends_AreThoseJustPassed()
 		{
-			UseFacebook(People + "}");
+			UseFacebook(People + ",'graphErrors':{'000000000000000/scores':1}}");
 			LogIn();
 			DaldeVelSagaSocialFacade.AuthorizeApp(null, null);
 			Host.Frame();
 			DaldeVelLoadSaveManager.Singleton.SetElement<bool>("world.1.unlocked", true);
 			List<DaldeVelAvatar> beaten = null;
+			string failed = null;
 			bool fed = false;
+
+			DaldeVelSagaSocialFacade.RequestBeatFriends(list => beaten = list, message => failed = message);
+			Host.Frame();
+			Assert.Equal("(#2) Service temporarily unavailable", failed);
+			Assert.Null(beaten);
 
 			DaldeVelSagaSocialFacade.RequestBeatFriends(list => beaten = list);
 			Host.Frame();

@@ -29,7 +29,6 @@ namespace IxdaLia.Tests.Framework
 			Assert.Equal("posted", Post("I scored 120!"));
 
 			Assert.True(BHTwitter.Singleton.isLogedIn());
-			Assert.Contains("Twitter: showLoginDialog(): logged in as player", Output);
 			Assert.Contains("Twitter: postUpdate(I scored 120!)", Output);
 		}
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Animation, clips played by name in game time (nothing is animated).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +8,7 @@ namespace UnityEngine
 	/// A clip plays from its state's time, advancing with Time.time; a clip that wraps once stops
 	/// (and rewinds) when its time passes its length. Time is brought up to date whenever it is read.
 	/// </summary>
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		// Copied by OnCopied, so a copy gets states of its own.
 		[NonSerialized]
@@ -28,20 +27,6 @@ namespace UnityEngine
 				defaultClip = value;
 				if (value != null && Find(value.name) == null)
 					AddClip(value, value.name);
-			}
-		}
-
-		public WrapMode wrapMode { get; set; }
-
-		public bool isPlaying
-		{
-			get
-			{
-				Advance();
-				foreach (AnimationState s in stateList)
-					if (s.stateEnabled)
-						return true;
-				return false;
 			}
 		}
 
@@ -66,11 +51,6 @@ namespace UnityEngine
 		{
 			AnimationState s = Find(name);
 			return s != null ? s.clip : null;
-		}
-
-		public int GetClipCount()
-		{
-			return stateList.Count;
 		}
 
 		public bool Play()
@@ -99,48 +79,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool IsPlaying(string name)
-		{
-			Advance();
-			AnimationState s = Find(name);
-			return s != null && s.stateEnabled;
-		}
-
-		/// <summary>
-		/// Stops every clip and rewinds it.
-		/// </summary>
-		public void Stop()
-		{
-			Advance();
-			foreach (AnimationState s in stateList)
-			{
-				s.stateEnabled = false;
-				s.stateTime = 0f;
-			}
-		}
-
-		public void Stop(string name)
-		{
-			Advance();
-			AnimationState s = Find(name);
-			if (s != null)
-			{
-				s.stateEnabled = false;
-				s.stateTime = 0f;
-			}
-		}
-
 		/// <summary>
 		/// Applies the states at their current times; there is nothing to pose here.
 		/// </summary>
 		public void Sample()
 		{
 			Advance();
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return stateList.ToArray().GetEnumerator();
 		}
 
 		// Moves every playing state on by the game time since the last look.

@@ -25,7 +25,6 @@ namespace UnityEngine
 				stateEnabled = stateEnabled,
 				speed = speed,
 				weight = weight,
-				wrapMode = wrapMode,
 			};
 		}
 
@@ -41,8 +40,6 @@ namespace UnityEngine
 		public float speed { get; set; }
 
 		public float weight { get; set; }
-
-		public WrapMode wrapMode { get; set; }
 
 		/// <summary>
 		/// Seconds into the clip; advances in game time while the state is enabled.
@@ -92,11 +89,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (wrapMode != WrapMode.Default)
-					return wrapMode;
-				if (clip != null && clip.wrapMode != WrapMode.Default)
-					return clip.wrapMode;
-				return owner.wrapMode == WrapMode.Default ? WrapMode.Once : owner.wrapMode;
+				return clip != null && clip.wrapMode != WrapMode.Default ? clip.wrapMode : WrapMode.Once;
 			}
 		}
 	}

@@ -8,21 +8,14 @@ namespace UnityEngine
 		bool playing;
 		float startedAt;
 
-		public AudioSource()
-		{
-			volume = 1f;
-		}
-
 		public AudioClip clip { get; set; }
-
-		public float volume { get; set; }
 
 		public bool mute { get; set; }
 
 		public bool loop { get; set; }
 
 		/// <summary>
-		/// Playing from Play() until Stop(), or until the clip's length has passed in real time
+		/// Playing from Play() until the clip's length has passed in real time
 		/// when it does not loop.
 		/// </summary>
 		public bool isPlaying
@@ -42,26 +35,14 @@ namespace UnityEngine
 			Host.Output("AudioSource Play \"" + ClipName(clip) + "\" on " + gameObject.name + Flags(loop));
 		}
 
-		public void Stop()
-		{
-			if (playing)
-				Host.Output("AudioSource Stop \"" + ClipName(clip) + "\" on " + gameObject.name);
-			playing = false;
-		}
-
 		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			Host.Output("AudioSource PlayOneShot \"" + ClipName(clip) + "\" on " + gameObject.name + Flags(false));
 		}
 
 		string Flags(bool looping)
 		{
-			return (looping ? " loop" : "") + (mute || AudioListener.pause || AudioListener.volume <= 0f ? " muted" : "");
+			return (looping ? " loop" : "") + (mute ? " muted" : "");
 		}
 
 		static string ClipName(AudioClip c)

@@ -26,8 +26,6 @@ namespace UnityEngine
 			return op;
 		}
 
-		public static string loadedLevelName { get { return Engine.s_SceneName; } }
-
 		public static bool isPlaying { get { return true; } }
 
 		public static int targetFrameRate { get; set; } = -1;
@@ -67,8 +65,6 @@ namespace UnityEngine
 		internal bool m_Done;
 
 		internal AsyncOperation() { }
-
-		public bool isDone { get { return m_Done; } }
 
 		internal override bool KeepWaiting { get { return !m_Done; } }
 	}

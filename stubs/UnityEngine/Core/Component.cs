@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: Component and Behaviour (a part of a GameObject; Behaviour can be enabled).
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -18,8 +16,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 

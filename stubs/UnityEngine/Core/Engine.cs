@@ -81,8 +81,8 @@ namespace UnityEngine
 			if (type == typeof(Transform)) return go.m_Transform;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (required != null && !required.IsAbstract && go.GetComponent(required) == null) AddComponent(go, required);
+				Type required = rc.m_Type0;
+				if (required != null && !required.IsAbstract && go.GetComponent(required) == null) AddComponent(go, required);
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(go, c);

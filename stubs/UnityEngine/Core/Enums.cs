@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: small enums and constants (SendMessageOptions, Space, HideFlags, SleepTimeout).
-using System;
-
 namespace UnityEngine
 {
 	public enum SendMessageOptions
@@ -15,17 +13,8 @@ namespace UnityEngine
 		Self = 1
 	}
 
-	[Flags]
 	public enum HideFlags
 	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
 		HideAndDontSave = 61
 	}
 

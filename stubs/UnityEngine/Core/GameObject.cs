@@ -105,8 +105,6 @@ namespace UnityEngine
 			return (T)(object)GetComponentInChildren(typeof(T));
 		}
 
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			var list = new List<T>();

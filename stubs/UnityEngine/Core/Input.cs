@@ -26,14 +26,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Button 0: true during the frame after a tap.
-		/// </summary>
-		public static bool GetMouseButtonDown(int button)
-		{
-			return button == 0 && s_Tap;
-		}
-
-		/// <summary>
 		/// True during the frame after the key was pressed.
 		/// </summary>
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }

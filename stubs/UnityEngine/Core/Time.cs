@@ -6,11 +6,11 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal const float FrameSeconds = 1f / 60f;
+		const float FixedSeconds = 0.02f;
 
 		static double s_Time;
 		static double s_Realtime;
 		static float s_DeltaTime;
-		static float s_FixedDeltaTime = 0.02f;
 		static float s_TimeScale = 1f;
 		static int s_FrameCount;
 		static double s_FixedAccumulator;
@@ -24,12 +24,11 @@ namespace UnityEngine
 		/// <summary>
 		/// Game time of this frame (fixedDeltaTime inside FixedUpdate); 0 while timeScale is 0.
 		/// </summary>
-		public static float deltaTime { get { return s_InFixedStep ? s_FixedDeltaTime : s_DeltaTime; } }
+		public static float deltaTime { get { return s_InFixedStep ? FixedSeconds : s_DeltaTime; } }
 
 		public static float fixedDeltaTime
 		{
-			get { return s_FixedDeltaTime; }
-			set { s_FixedDeltaTime = Math.Max(value, 0.0001f); }
+			get { return FixedSeconds; }
 		}
 
 		public static float timeScale
@@ -63,8 +62,8 @@ namespace UnityEngine
 		/// </summary>
 		internal static bool NextFixedStep()
 		{
-			if (s_FixedAccumulator + 1e-6 < s_FixedDeltaTime) return false;
-			s_FixedAccumulator -= s_FixedDeltaTime;
+			if (s_FixedAccumulator + 1e-6 < FixedSeconds) return false;
+			s_FixedAccumulator -= FixedSeconds;
 			s_InFixedStep = true;
 			return true;
 		}
@@ -76,7 +75,6 @@ namespace UnityEngine
 			s_Time = 0;
 			s_Realtime = 0;
 			s_DeltaTime = 0f;
-			s_FixedDeltaTime = 0.02f;
 			s_TimeScale = 1f;
 			s_FrameCount = 0;
 			s_FixedAccumulator = 0;

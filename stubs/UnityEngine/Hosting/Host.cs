@@ -29,7 +29,6 @@ namespace UnityEngine.Hosting
 				if (s_ResourcesRoot == null) s_ResourcesRoot = FindResourcesRoot();
 				return s_ResourcesRoot;
 			}
-			set { s_ResourcesRoot = value; }
 		}
 
 		static string FindResourcesRoot()
@@ -172,7 +171,7 @@ namespace UnityEngine.Hosting
 		}
 
 		/// <summary>
-		/// Input.GetButtonDown("Fire1") and GetMouseButtonDown(0) are true during the next frame.
+		/// Input.GetButtonDown("Fire1") is true during the next frame.
 		/// </summary>
 		public static void Tap()
 		{

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: WWW, a real HTTP GET through HttpClient (which honours http_proxy).
 using System;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -16,7 +15,6 @@ namespace UnityEngine
 		readonly object gate = new object();
 		bool done;
 		string failure;
-		byte[] body = new byte[0];
 
 		public WWW(string url)
 		{
@@ -44,20 +42,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes
-		{
-			get
-			{
-				lock (gate)
-					return body;
-			}
-		}
-
-		public string text
-		{
-			get { return Encoding.UTF8.GetString(bytes); }
-		}
-
 		internal override bool KeepWaiting
 		{
 			get { return !isDone; }
@@ -66,12 +50,10 @@ namespace UnityEngine
 		async Task Get(string address)
 		{
 			string err = null;
-			byte[] data = new byte[0];
 			try
 			{
 				using (HttpResponseMessage response = await client.GetAsync(address).ConfigureAwait(false))
 				{
-					data = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 					if (!response.IsSuccessStatusCode)
 						err = (int)response.StatusCode + " " + response.ReasonPhrase;
 				}
@@ -82,7 +64,6 @@ namespace UnityEngine
 			}
 			lock (gate)
 			{
-				body = data;
 				failure = err;
 				done = true;
 			}

@@ -24,10 +24,5 @@ namespace UnityEngine
 		{
 			Host.Output("ParticleSystem Play on " + gameObject.name);
 		}
-
-		public void Stop()
-		{
-			Host.Output("ParticleSystem Stop on " + gameObject.name);
-		}
 	}
 }

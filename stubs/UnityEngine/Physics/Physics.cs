@@ -18,24 +18,16 @@ namespace UnityEngine
 
 	public enum ForceMode
 	{
-		Force = 0,
 		Impulse = 1,
-		VelocityChange = 2,
 		Acceleration = 5,
 	}
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0,
 		FreezePositionX = 2,
 		FreezePositionY = 4,
 		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
 		FreezeAll = 126,
 	}
 
@@ -48,24 +40,12 @@ namespace UnityEngine
 			"Road",
 		};
 
-		public int value;
-
 		/// <summary>
 		/// The layer number of a name; -1 for a name not in the table.
 		/// </summary>
 		public static int NameToLayer(string layerName)
 		{
 			return Array.IndexOf(names, layerName);
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.value;
-		}
-
-		public static implicit operator LayerMask(int intVal)
-		{
-			return new LayerMask { value = intVal };
 		}
 	}
 }

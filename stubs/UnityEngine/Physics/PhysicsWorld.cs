@@ -7,8 +7,8 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Run once per fixed step after FixedUpdate:
-	/// - every live, non-kinematic Rigidbody takes its waiting forces, gravity and drag, and moves
-	///   (frozen axes neither move nor keep velocity);
+	/// - every live Rigidbody takes its waiting forces and gravity, and moves (frozen axes neither
+	///   move nor keep velocity);
 	/// - a body whose lowest point (the bottom of its own sphere and box colliders, or its position
 	///   without any) comes down onto the top surface of a MeshCollider's mesh on another layer is held
 	///   there: lifted back onto the surface, and the part of its velocity into the surface removed.
@@ -37,12 +37,6 @@ namespace UnityEngine
 
 			foreach (Rigidbody body in bodies)
 			{
-				if (body.isKinematic)
-				{
-					body.pendingAcceleration = Vector3.zero;
-					body.pendingVelocityChange = Vector3.zero;
-					continue;
-				}
 				Foot before = FootOf(body);
 				Move(body, dt);
 				Foot after = FootOf(body);
@@ -77,10 +71,7 @@ namespace UnityEngine
 			Vector3 v = body.velocity + body.pendingVelocityChange + body.pendingAcceleration * dt;
 			body.pendingVelocityChange = Vector3.zero;
 			body.pendingAcceleration = Vector3.zero;
-			if (body.useGravity)
-				v += Physics.gravity * dt;
-			if (body.drag > 0f)
-				v *= Mathf.Max(0f, 1f - body.drag * dt);
+			v += Physics.gravity * dt;
 
 			RigidbodyConstraints c = body.constraints;
 			if ((c & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
@@ -88,16 +79,8 @@ namespace UnityEngine
 			if ((c & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
 			body.velocity = v;
 
-			Vector3 w = body.angularVelocity;
-			if ((c & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0f;
-			if ((c & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0f;
-			if ((c & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0f;
-			body.angularVelocity = w;
-
 			if (v != Vector3.zero)
 				body.transform.position = body.transform.position + v * dt;
-			if (w != Vector3.zero)
-				body.transform.rotation = Quaternion.Euler(w * (dt * Mathf.Rad2Deg)) * body.transform.rotation;
 		}
 
 		// ---- ground contact ----
@@ -180,7 +163,7 @@ namespace UnityEngine
 		{
 			var liveBodies = new HashSet<Component>(bodies, ReferenceComparer.Instance);
 			var liveMeshes = new HashSet<Component>(meshes, ReferenceComparer.Instance);
-			contacts.RemoveWhere(p => !liveBodies.Contains(p.a) || !liveMeshes.Contains(p.b) || ((Rigidbody)p.a).isKinematic);
+			contacts.RemoveWhere(p => !liveBodies.Contains(p.a) || !liveMeshes.Contains(p.b));
 		}
 
 		static Surface SurfaceOf(MeshCollider mesh)

@@ -8,7 +8,7 @@ using System.Text.Json;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Each key holds an int, a float or a string. Read from the file on first use, written on
+	/// Each key holds an int or a string. Read from the file on first use, written on
 	/// Save(). The file is a JSON object: { "key": {"int": 5}, "other": {"string": "text"} }.
 	/// </summary>
 	public static class PlayerPrefs
@@ -42,11 +42,6 @@ namespace UnityEngine
 			Values.Clear();
 		}
 
-		public static int GetInt(string key)
-		{
-			return GetInt(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			object v;
@@ -56,27 +51,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value)
 		{
 			Values[key] = value;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value)
-		{
-			Values[key] = value;
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
 		}
 
 		public static string GetString(string key, string defaultValue)
@@ -107,8 +81,6 @@ namespace UnityEngine
 					w.WriteStartObject(kv.Key);
 					if (kv.Value is int)
 						w.WriteNumber("int", (int)kv.Value);
-					else if (kv.Value is float)
-						w.WriteNumber("float", (float)kv.Value);
 					else
 						w.WriteString("string", (string)kv.Value);
 					w.WriteEndObject();
@@ -147,8 +119,6 @@ namespace UnityEngine
 							continue;
 						if (p.Value.TryGetProperty("int", out v) && v.ValueKind == JsonValueKind.Number)
 							read[p.Name] = v.GetInt32();
-						else if (p.Value.TryGetProperty("float", out v) && v.ValueKind == JsonValueKind.Number)
-							read[p.Name] = v.GetSingle();
 						else if (p.Value.TryGetProperty("string", out v) && v.ValueKind == JsonValueKind.String)
 							read[p.Name] = v.GetString();
 					}

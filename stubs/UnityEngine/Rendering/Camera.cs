@@ -3,9 +3,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		float fixedAspect;
-		bool aspectSet;
-
 		public Camera()
 		{
 			orthographicSize = 5f;
@@ -37,38 +34,16 @@ namespace UnityEngine
 		/// </summary>
 		public Rect rect { get; set; }
 
-		public int pixelWidth
-		{
-			get { return (int)(rect.width * Screen.width); }
-		}
-
-		public int pixelHeight
-		{
-			get { return (int)(rect.height * Screen.height); }
-		}
-
 		/// <summary>
-		/// Width over height: the viewport's in pixels unless set.
+		/// Width over height of the viewport in pixels.
 		/// </summary>
 		public float aspect
 		{
 			get
 			{
-				if (aspectSet)
-					return fixedAspect;
 				float h = rect.height * Screen.height;
 				return h > 0f ? rect.width * Screen.width / h : 1f;
 			}
-			set
-			{
-				fixedAspect = value;
-				aspectSet = true;
-			}
-		}
-
-		public void ResetAspect()
-		{
-			aspectSet = false;
 		}
 
 		/// <summary>
@@ -83,16 +58,6 @@ namespace UnityEngine
 			float vy = halfHeight != 0f ? local.y / (2f * halfHeight) + 0.5f : 0.5f;
 			Rect r = rect;
 			return new Vector3((r.x + vx * r.width) * Screen.width, (r.y + vy * r.height) * Screen.height, local.z);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			Rect r = rect;
-			float pw = r.width * Screen.width, ph = r.height * Screen.height;
-			float vx = pw != 0f ? (position.x - r.x * Screen.width) / pw : 0.5f;
-			float vy = ph != 0f ? (position.y - r.y * Screen.height) / ph : 0.5f;
-			Vector3 local = new Vector3((vx - 0.5f) * 2f * orthographicSize * aspect, (vy - 0.5f) * 2f * orthographicSize, position.z);
-			return transform.position + transform.rotation * local;
 		}
 	}
 }

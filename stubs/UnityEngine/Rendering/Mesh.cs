@@ -6,12 +6,8 @@ namespace UnityEngine
 		Vector3[] vertexArray = new Vector3[0];
 		int[] triangleArray = new int[0];
 		Vector2[] uvArray = new Vector2[0];
-		Vector3[] normalArray = new Vector3[0];
 		Color[] colorArray = new Color[0];
 		Bounds meshBounds;
-
-		// The filter whose own copy this is (MeshFilter.mesh).
-		internal MeshFilter instanceOwner;
 
 		public Mesh() { }
 
@@ -42,18 +38,6 @@ namespace UnityEngine
 			set { uvArray = value == null ? new Vector2[0] : (Vector2[])value.Clone(); }
 		}
 
-		public Vector3[] normals
-		{
-			get { return (Vector3[])normalArray.Clone(); }
-			set { normalArray = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
-		}
-
-		public Color[] colors
-		{
-			get { return (Color[])colorArray.Clone(); }
-			set { colorArray = value == null ? new Color[0] : (Color[])value.Clone(); }
-		}
-
 		public Color32[] colors32
 		{
 			get
@@ -79,7 +63,6 @@ namespace UnityEngine
 		public Bounds bounds
 		{
 			get { return meshBounds; }
-			set { meshBounds = value; }
 		}
 
 		public void Clear()
@@ -87,7 +70,6 @@ namespace UnityEngine
 			vertexArray = new Vector3[0];
 			triangleArray = new int[0];
 			uvArray = new Vector2[0];
-			normalArray = new Vector3[0];
 			colorArray = new Color[0];
 			meshBounds = new Bounds();
 		}
@@ -109,23 +91,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Each vertex gets the normalized sum of the face normals of its triangles.
+		/// Nothing to do without a renderer: normals are only for lighting.
 		/// </summary>
-		public void RecalculateNormals()
-		{
-			var sums = new Vector3[vertexArray.Length];
-			for (int i = 0; i + 2 < triangleArray.Length; i += 3)
-			{
-				int a = triangleArray[i], b = triangleArray[i + 1], c = triangleArray[i + 2];
-				Vector3 n = Vector3.Cross(vertexArray[b] - vertexArray[a], vertexArray[c] - vertexArray[a]);
-				sums[a] += n;
-				sums[b] += n;
-				sums[c] += n;
-			}
-			for (int i = 0; i < sums.Length; i++)
-				sums[i] = sums[i].normalized;
-			normalArray = sums;
-		}
+		public void RecalculateNormals() { }
 
 		/// <summary>
 		/// Nothing to do without a graphics card.

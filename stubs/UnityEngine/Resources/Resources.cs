@@ -16,11 +16,6 @@ namespace UnityEngine
 		// both come from the same .json file).
 		static readonly Dictionary<string, List<Object>> loaded = new Dictionary<string, List<Object>>();
 
-		public static Object Load(string path)
-		{
-			return Load(path, typeof(Object));
-		}
-
 		public static T Load<T>(string path) where T : Object
 		{
 			return (T)Load(path, typeof(T));
@@ -89,11 +84,6 @@ namespace UnityEngine
 			for (int i = 0; i < found.Count; i++)
 				result.SetValue(found[i], i);
 			return (Object[])result;
-		}
-
-		public static Object[] LoadAll(string path)
-		{
-			return LoadAll(path, typeof(Object));
 		}
 
 		public static T[] LoadAll<T>(string path) where T : Object

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: TextAsset, a text file loaded from the Resources folder.
-using System.Text;
-
 namespace UnityEngine
 {
 	public class TextAsset : Object
@@ -18,11 +16,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return content; }
-		}
-
-		public byte[] bytes
-		{
-			get { return Encoding.UTF8.GetBytes(content); }
 		}
 	}
 }

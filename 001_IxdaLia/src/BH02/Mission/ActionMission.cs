@@ -3,19 +3,12 @@ using System.Globalization;
 namespace BH02.Mission
 {
 	/// <summary>
-	/// A mission to do an action a number of times, optionally under a constraint and its value.
+	/// A mission to do an action a number of times, optionally under a constraint value.
 	/// The description key is formatted with the amount as {0} and the constraint value as {1}.
 	/// </summary>
 	public class ActionMission : AbstractMission
 	{
-		public MissionActionType Action { get; set; }
-
 		public int Amount { get; set; }
-
-		/// <summary>
-		/// Null when the mission has no constraint.
-		/// </summary>
-		public MissionConstraintType? Constraint { get; set; }
 
 		public float ConstraintValue { get; set; }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using DaldeVel;
@@ -63,18 +62,15 @@ namespace BH02.Mission
 		}
 
 		/// <summary>
-		/// The action and constraint are enum names; a mission without an id takes its place in the
-		/// list, counted from 1.
+		/// A mission without an id takes its place in the list, counted from 1.
 		/// </summary>
 		private static AbstractMission CreateMission(Hashtable data, int position)
 		{
 			ActionMission mission = new ActionMission();
 			mission.Id = data.ContainsElement("id") ? data.GetElement<int>("id") : position;
-			mission.Action = (MissionActionType)Enum.Parse(typeof(MissionActionType), data.GetElement<string>("action"), true);
 			mission.Amount = data.GetElement<int>("amount");
-			if (data.ContainsElement("constraint"))
+			if (data.ContainsElement("value"))
 			{
-				mission.Constraint = (MissionConstraintType)Enum.Parse(typeof(MissionConstraintType), data.GetElement<string>("constraint"), true);
 				mission.ConstraintValue = data.GetElement<float>("value");
 			}
 			mission.DescriptionKey = data.GetElement<string>("description");

@@ -6,8 +6,8 @@ using UnityEngine;
 namespace DaldeVel.Manager
 {
     /// <summary>
-    /// Lazy singleton over PlayerPrefs. Ints are kept with SetInt; long, bool, string, double, float,
-    /// DateTime and enums as invariant text. Every set is saved at once.
+    /// Lazy singleton over PlayerPrefs. Ints are kept with SetInt; long, bool, string, double and
+    /// DateTime as invariant text. Every set is saved at once.
     /// </summary>
     public class DaldeVelLoadSaveManager
     {
@@ -162,7 +162,7 @@ namespace DaldeVel.Manager
 
         private static object FromInt(int number, Type type)
         {
-            if (type == typeof(int) || type == typeof(object))
+            if (type == typeof(int))
             {
                 return number;
             }
@@ -174,10 +174,6 @@ namespace DaldeVel.Manager
             {
                 return number.ToString(CultureInfo.InvariantCulture);
             }
-            if (type.IsEnum)
-            {
-                return Enum.ToObject(type, number);
-            }
             if (type == typeof(DateTime))
             {
                 return null;
@@ -188,7 +184,7 @@ namespace DaldeVel.Manager
         private static object FromText(string text, Type type)
         {
             CultureInfo culture = CultureInfo.InvariantCulture;
-            if (type == typeof(string) || type == typeof(object))
+            if (type == typeof(string))
             {
                 return text;
             }
@@ -207,11 +203,6 @@ namespace DaldeVel.Manager
                 double value;
                 return double.TryParse(text, NumberStyles.Float, culture, out value) ? (object)value : null;
             }
-            if (type == typeof(float))
-            {
-                float value;
-                return float.TryParse(text, NumberStyles.Float, culture, out value) ? (object)value : null;
-            }
             if (type == typeof(bool))
             {
                 bool value;
@@ -226,19 +217,7 @@ namespace DaldeVel.Manager
                 DateTime value;
                 return DateTime.TryParse(text, culture, DateTimeStyles.RoundtripKind, out value) ? (object)value : null;
             }
-            if (type.IsEnum)
-            {
-                object value;
-                return Enum.TryParse(type, text, true, out value) ? value : null;
-            }
-            try
-            {
-                return Convert.ChangeType(text, type, culture);
-            }
-            catch (Exception)
-            {
-                return null;
-            }
+            return null;
         }
 
         private static string ToText(object value)
@@ -254,10 +233,6 @@ namespace DaldeVel.Manager
             if (value is double)
             {
                 return ((double)value).ToString("R", CultureInfo.InvariantCulture);
-            }
-            if (value is float)
-            {
-                return ((float)value).ToString("R", CultureInfo.InvariantCulture);
             }
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }

@@ -28,14 +28,6 @@ namespace IxdaLia.Util
 			return parent.NewChild(prefab);
 		}
 
-		public static GameObject AddChild(this Transform parent, GameObject prefab, Vector3 localPosition, Quaternion localRotation)
-		{
-			GameObject child = parent.NewChild(prefab);
-			child.transform.localPosition = localPosition;
-			child.transform.localRotation = localRotation;
-			return child;
-		}
-
 		/// <summary>
 		/// Destroys every child object (at the end of the frame, as Destroy does).
 		/// </summary>

@@ -8,7 +8,5 @@ namespace DaldeVel.Util.FSM
     public class MobUIFSM<T> : FiniteStateMachine<T>
     {
         public MobUIFSM(T owner) : base(owner) {}
-
-        public MobUIFSM(T owner, FSMState<T> state) : base(owner, state) {}
     }
 }
