@@ -6,15 +6,9 @@ public class TweenPosition : UITweener
 	public Vector3 from;
 	public Vector3 to;
 
-	Vector3 position
-	{
-		get { return transform.localPosition; }
-		set { transform.localPosition = value; }
-	}
-
 	protected override void OnUpdate (float factor, bool isFinished)
 	{
-		position = from * (1f - factor) + to * factor;
+		transform.localPosition = from * (1f - factor) + to * factor;
 	}
 
 	/// <summary>
