@@ -36,12 +36,7 @@ public class TweenAlpha : UITweener
 		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
 		comp.from = comp.alpha;
 		comp.to = alpha;
-
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndAtOnceWithoutDuration();
 		return comp;
 	}
 }

@@ -20,11 +20,7 @@ public class TweenPosition : UITweener
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
 		comp.from = from;
 		comp.to = to;
-		if (duration <= 0f)
-		{
-			comp.Sample(1f, true);
-			comp.enabled = false;
-		}
+		comp.EndAtOnceWithoutDuration();
 		return comp;
 	}
 }

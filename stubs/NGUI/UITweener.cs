@@ -88,6 +88,19 @@ public abstract class UITweener : IgnoreTimeScale
 	protected abstract void OnUpdate (float factor, bool isFinished);
 
 	/// <summary>
+	/// A tween of zero duration or less is put at its end at once and stops (for Begin, once
+	/// its values are set).
+	/// </summary>
+	protected void EndAtOnceWithoutDuration ()
+	{
+		if (duration <= 0f)
+		{
+			Sample(1f, true);
+			enabled = false;
+		}
+	}
+
+	/// <summary>
 	/// Starts a new tween of type T on go (reusing one already there): factor 0, forward,
 	/// the given duration, no delay and no onFinished. Nothing is applied until its first update,
 	/// so the caller sets its values first.
