@@ -248,8 +248,8 @@ public class DaldeVelSagaSocialFacade
 
 	/// <summary>
 	/// Does nothing without publish_actions. A failed post retries with count+1 until count reaches
-	/// 10, so there are at most 11 attempts. Each retry re-enters this method, so FeedBeatLevel
-	/// runs again on every attempt.
+	/// 10, so there are at most 11 attempts. Each retry re-enters this method; FeedBeatLevel runs
+	/// on the first attempt only.
 	/// </summary>
 	public static void SaveLastLevel(Int32 lastLevel, Int32 count = 0)
 	{
@@ -284,7 +284,8 @@ public class DaldeVelSagaSocialFacade
 
 			// Runs right after the score post starts, without waiting for its result. lastLevel is
 			// 1-based (see ConvertWorldLevelToScore), so this passes the 0-based flat level index.
-			FeedBeatLevel(lastLevel-1);
+			if(count == 0)
+				FeedBeatLevel(lastLevel-1);
 		}
 	}
 
@@ -667,7 +668,7 @@ public class DaldeVelSagaSocialFacade
 				new string[] {"publish_actions"}
 			))
 		{
-			String url = "www.game-studio.example/dev/games/alien/facebook/achievement/"+id+".html";
+			String url = "http://www.game-studio.example/dev/games/alien/facebook/achievement/"+id+".html";
 			Dictionary<string, object> dict = new Dictionary<string, object>();
 
 			dict.Add("achievement", url);

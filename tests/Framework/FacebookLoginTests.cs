@@ -38,19 +38,20 @@ namespace IxdaLia.Tests.Framework
 			Assert.Equal(3, Output.FindAll(line => line.StartsWith("Facebook: GET me ")).Count);
 		}
 
-		// Three tries in all; when every one fails the login still succeeds offline and the
-		// Facebook state asks for the profile again every tenth frame.
+		// Three tries in all; when every one fails the caller is told, the session stays open and
+		// the Facebook state asks for the profile again every tenth frame.
 		[Fact]
 		public void ProfileLoading_GivesUpAfterThreeTriesAndRetriesLater()
 		{
 			UseFacebook("{'me':{'id':'1001','name':'Ana'},'graphErrors':{'me':3}}");
 			RALTEDEX.Singleton.Initialize();
-			bool succeeded = false;
+			string failed = null;
 
-			Saga.LoginWithFacebook(() => succeeded = true, message => Assert.Fail(message));
+			Saga.LoginWithFacebook(() => Assert.Fail("no success"), message => failed = message);
 			Host.Frame();
 
-			Assert.True(succeeded);
+			Assert.Equal("(#2) Service temporarily unavailable", failed);
+			Assert.True(Saga.IsLogged);
 			Assert.False(Popups.Loading);
 			Assert.IsType<DaldeVelSagaFacebookState>(Saga.FSM.CurrentState);
 			Assert.False(Saga.CurrentUser.IsOnline);

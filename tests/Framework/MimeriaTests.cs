@@ -24,6 +24,29 @@ namespace IxdaLia.Tests.Framework
 			return curve;
 		}
 
+		static Camera NewCamera()
+		{
+			Camera camera = new GameObject("Camera").AddComponent<Camera>();
+			camera.orthographicSize = 5f;
+			return camera;
+		}
+
+		/// <summary>
+		/// A ground object as the game's terrain has it, its CurveMesh set to the curve.
+		/// </summary>
+		static CurveMesh Ground(Curve curve, Camera camera)
+		{
+			GameObject ground = new GameObject("Ground");
+			ground.AddComponent<MeshFilter>();
+			ground.AddComponent<MeshRenderer>();
+			ground.AddComponent<MeshCollider>();
+			CurveMesh mesh = ground.AddComponent<CurveMesh>();
+			mesh.gameCamera = camera;
+			mesh.shader = Shader.Find("Unlit/Texture");
+			mesh.SetCurve(curve, new Texture2D(1, 1));
+			return mesh;
+		}
+
 		static readonly float JointRise = Enumerable.Range(1, 9).Sum(k => Mathf.Tan(5f * k * Mathf.Deg2Rad));
 
 		// Job 21: a curve asset from the game's data generates its blocks one after the other,
@@ -54,17 +77,10 @@ namespace IxdaLia.Tests.Framework
 				Assert.Equal(point.y, height, 3);
 			}
 
-			Camera camera = new GameObject("Camera").AddComponent<Camera>();
-			camera.orthographicSize = 5f;
-			GameObject ground = new GameObject("Ground");
-			MeshFilter filter = ground.AddComponent<MeshFilter>();
-			ground.AddComponent<MeshRenderer>();
-			MeshCollider collider = ground.AddComponent<MeshCollider>();
-			CurveMesh mesh = ground.AddComponent<CurveMesh>();
-			mesh.gameCamera = camera;
-			mesh.shader = Shader.Find("Unlit/Texture");
-
-			mesh.SetCurve(curve, new Texture2D(1, 1));
+			Camera camera = NewCamera();
+			CurveMesh mesh = Ground(curve, camera);
+			MeshFilter filter = mesh.GetComponent<MeshFilter>();
+			MeshCollider collider = mesh.GetComponent<MeshCollider>();
 			Assert.Equal(2 * blocks.Sum(b => b.pointCount), collider.sharedMesh.vertexCount);
 
 			foreach (float x in new[] { 0f, 120f })
@@ -77,6 +93,34 @@ namespace IxdaLia.Tests.Framework
 				Assert.All(vertices, v => Assert.InRange(v.x, x - half - 0.001f, x + half + 0.001f));
 				Assert.Equal(3 * (vertices.Length - 2), filter.sharedMesh.triangles.Length);
 			}
+		}
+
+		// Left of the curve the ground goes on along the first segment; disabling the object and
+		// enabling it again keeps its material and meshes, which go when it is destroyed.
+		[Fact]
+		public void CurveMesh_ExtendsTheFirstSegment_AndKeepsItsMeshesUntilDestroyed()
+		{
+			Curve curve = (Curve)ScriptableObject.CreateInstance(typeof(Curve));
+			// One hill 2 metres wide and 2 high: points (0,0), (1,2) and (2,0).
+			curve.blocks = new[] { new CurveBlock { width = 2f, height = 2f, functions = new[] { new FunctionPart { type = FunctionType.COSINE } } } };
+			CurveMesh mesh = Ground(curve, NewCamera());
+			MeshRenderer renderer = mesh.GetComponent<MeshRenderer>();
+			MeshCollider collider = mesh.GetComponent<MeshCollider>();
+			MeshFilter filter = mesh.GetComponent<MeshFilter>();
+
+			Vector3 left = filter.sharedMesh.vertices[0];
+			Assert.True(left.x < -1f);
+			Assert.Equal(2f * left.x, left.y, 3);
+
+			mesh.gameObject.SetActive(false);
+			mesh.gameObject.SetActive(true);
+			Host.Frame();
+			Assert.True(renderer.sharedMaterial && collider.sharedMesh && filter.sharedMesh);
+
+			Material material = renderer.sharedMaterial;
+			Object.Destroy(mesh.gameObject);
+			Host.Frame();
+			Assert.False(material || collider.sharedMesh);
 		}
 
 		[Fact]

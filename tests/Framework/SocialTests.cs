@@ -117,7 +117,7 @@ namespace IxdaLia.Tests.Framework
 
 			Assert.Equal(granted ? 5 : 3, score);
 			Assert.Equal(granted, Printed("Facebook: POST me/alienjump:complete {level=http://www.game-studio.example/dev/games/alien/facebook/completelevel/4.html}"));
-			Assert.Equal(granted, Printed("Facebook: POST me/achievements {achievement=www.game-studio.example/dev/games/alien/facebook/achievement/first.html}"));
+			Assert.Equal(granted, Printed("Facebook: POST me/achievements {achievement=http://www.game-studio.example/dev/games/alien/facebook/achievement/first.html}"));
 		}
 
 		[Fact]
@@ -218,6 +218,11 @@ namespace IxdaLia.Tests.Framework
 			Assert.Equal(4, board.Count);
 			Assert.False(male);
 			Assert.Equal(new Dictionary<string, string> { { "Trucks", "Games" } }, likes);
+			Assert.Equal(4, metrics);
+
+			// Failed profile and likes requests send no analytics.
+			UseFacebook(People + ",'graphErrors':{'me':1,'me/likes':1}}");
+			LanroLia.Singleton.AnalyticsFacebook(isMale => Assert.Fail("gender"), (name, events, timed) => Assert.Fail(name), (name, group) => metrics++);
 			Assert.Equal(4, metrics);
 
 			LanroLia.Singleton.logout();

@@ -171,6 +171,10 @@ namespace DaldeVel
 			if (this.isSessionValid()){
 				this.getAboutMe(delegate(string s, object o)
 				{
+					// A failed request sends no analytics.
+					if (s != null)
+						return;
+
 					// Assumes the "me" response is a Hashtable; any other shape throws on the
 					// cast.
 					Hashtable response = (Hashtable)o;
@@ -188,6 +192,9 @@ namespace DaldeVel
 			if (this.isSessionValid()){
 				this.getLikes(delegate(string s, object o)
 				{
+					if (s != null)
+						return;
+
 					Hashtable response = (Hashtable)o;
 
 					// Keyed by like name, so a second like with the same name keeps only the first

@@ -59,7 +59,7 @@ namespace Mimeria.Terrain
 					this.innerRendererMesh = new Mesh();
 					this.innerRendererMesh.name = "[Generated] Renderer CurveMesh";
 					// HideAndDontSave meshes are never cleaned up by scene changes, which is why
-					// OnDisable destroys them.
+					// OnDestroy destroys them.
 					this.innerRendererMesh.hideFlags = HideFlags.HideAndDontSave;
 					this.innerRendererMesh.MarkDynamic();
 				}
@@ -93,7 +93,7 @@ namespace Mimeria.Terrain
 			this.meshCollider = this.GetComponent<MeshCollider>();
 		}
 		
-		void OnDisable()
+		void OnDestroy()
 		{
 			// this will destroy the old mesh & material if old != new
 			this.material = null;
@@ -199,7 +199,7 @@ namespace Mimeria.Terrain
 					float startAngle = 0f;
 					if (firstBlock.pointCount >= 2)
 					{
-						Vector2 diffStart = firstBlock[1] - firstBlock[2];
+						Vector2 diffStart = firstBlock[1] - firstBlock[0];
 						startAngle = Mathf.Atan2(diffStart.y, diffStart.x);
 					}
 

@@ -75,12 +75,12 @@ namespace DaldeVel.Manager.FSM
 				}
 				else
 				{
-					// Even after every retry fails the flow still moves on and reports success;
-					// fail is never called here.
+					// After every retry fails the session stays open and the Facebook state keeps
+					// asking for the profile; the caller is told of the failure.
 					StateMachine.ChangeState(new DaldeVelSagaFacebookState());
 
-					if (success != null)
-						success();
+					if (fail != null)
+						fail(Message);
 				}
 			});
 		}

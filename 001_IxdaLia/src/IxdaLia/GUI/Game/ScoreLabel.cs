@@ -15,6 +15,8 @@ namespace IxdaLia.GUI.Game
 
             if (!scoreLabel)
             {
+                // Destroy waits for the end of the frame, so Update must not run meanwhile.
+                enabled = false;
                 Destroy(this);
             }
         }

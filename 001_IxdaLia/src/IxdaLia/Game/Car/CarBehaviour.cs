@@ -137,9 +137,11 @@ namespace IxdaLia.Game.Car {
 			var world = GameManager.CurrentWorld;
 			var level = GameManager.CurrentLevel;
 
-			// Old bodies and passengers are cleared, so reloading a level does not stack copies.
+			// Old bodies, passengers and particles are cleared, so reloading a level does not stack
+			// copies.
 			carContainer.DestroyChildren();
 			caroneiroContainer.DestroyChildren();
+			particlesContainer.DestroyChildren();
 			
 			CarBody = carContainer.AddChild<CarBodyBehaviour>(world.carPrefab);
 			

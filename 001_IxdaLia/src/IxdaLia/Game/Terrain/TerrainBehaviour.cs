@@ -124,8 +124,9 @@ namespace IxdaLia.Game.Terrain
 				// screen pixel.
 				float textureAspect = world.terrainTex.width / (float)Screen.width * camProjBounds.width;
 				
-				// This local mesh is handed to roadSegment and not stored in the mesh field.
-				Mesh mesh = new Mesh();
+				// The mesh is kept in the mesh field, which destroys it when replaced or disabled, and
+				// handed to roadSegment.
+				mesh = new Mesh();
 				// Three vertices per hill point: bottom, top front and top back.
 				Vector3[] verts = new Vector3[hillpoints.Length * 3];
 				Vector2[] uvs = new Vector2[hillpoints.Length * 3];
