@@ -8,7 +8,7 @@ namespace UnityEngine
 	/// <summary>
 	/// The request runs on a background task; a coroutine that yields this waits until isDone.
 	/// </summary>
-	public sealed class WWW : YieldInstruction
+	public sealed class WWW : YieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
@@ -40,6 +40,13 @@ namespace UnityEngine
 				lock (gate)
 					return failure;
 			}
+		}
+
+		/// <summary>
+		/// The answer is released as soon as it is read, so an ended request holds nothing more.
+		/// </summary>
+		public void Dispose()
+		{
 		}
 
 		internal override bool KeepWaiting

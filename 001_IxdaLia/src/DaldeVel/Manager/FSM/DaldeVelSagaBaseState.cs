@@ -59,6 +59,7 @@ namespace DaldeVel.Manager.FSM
 				// Any request error counts as offline, and the flag keeps its last value until the
 				// next probe ends.
 				this.isOnline = string.IsNullOrEmpty(this.checkConnection.error);
+				this.checkConnection.Dispose();
 				this.checkConnection = null;
 			}
 		}
