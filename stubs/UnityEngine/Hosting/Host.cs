@@ -20,7 +20,7 @@ namespace UnityEngine.Hosting
 
 		/// <summary>
 		/// The folder Resources.Load reads: the IXDALIA_RESOURCES setting, else the first
-		/// "001_IxdaLia/Resources" found walking up from the current folder or the program's folder.
+		/// "IxdaLia/Resources" found walking up from the current folder or the program's folder.
 		/// </summary>
 		public static string ResourcesRoot
 		{
@@ -39,11 +39,11 @@ namespace UnityEngine.Hosting
 			{
 				for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
 				{
-					string candidate = Path.Combine(dir.FullName, "001_IxdaLia", "Resources");
+					string candidate = Path.Combine(dir.FullName, "IxdaLia", "Resources");
 					if (Directory.Exists(candidate)) return candidate;
 				}
 			}
-			return Path.Combine(Directory.GetCurrentDirectory(), "001_IxdaLia", "Resources");
+			return Path.Combine(Directory.GetCurrentDirectory(), "IxdaLia", "Resources");
 		}
 
 		/// <summary>
