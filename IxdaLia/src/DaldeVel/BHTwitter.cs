@@ -105,19 +105,6 @@ namespace DaldeVel
 				// "updateGreaterThanPossible".
 				if (update.Length < 140)
 				{
-					// handlers
-					Action postSucceededEventHandler = null;
-					postSucceededEventHandler = new Action(() =>
-                    {
-						postSucceededEvent();
-					});
-					
-					Action<String> postFailedEventHandler = null;
-					postFailedEventHandler = new Action<String>((error) =>
-                    {
-						postFailedEvent(error);
-					});
-					
 					TwitterAndroid.postUpdate(update);
 					
 					// Success is reported straight after the request is handed to the plugin,
@@ -153,19 +140,6 @@ namespace DaldeVel
 			{
 				if (update.Length < 100)
 				{
-					// handlers
-					Action postSucceededEventHandler = null;
-					postSucceededEventHandler = new Action(() =>
-					{
-						postSucceededEvent();
-					});
-					
-					Action<String> postFailedEventHandler = null;
-					postFailedEventHandler = new Action<String>((error) =>
-					{
-						postFailedEvent(error);
-					});
-					
 					TwitterAndroid.postUpdateWithImage(update, image);
 					
 					postSucceededEvent();

@@ -381,7 +381,7 @@ namespace DaldeVel
                 permissionFound = false;
                 foreach (object sessionPermission in sessionPermissions)
                 {
-                    if (requiredPermission.ToString().Equals(sessionPermission))
+                    if (requiredPermission.Equals(sessionPermission))
                     {
                         permissionFound = true;
                         break;

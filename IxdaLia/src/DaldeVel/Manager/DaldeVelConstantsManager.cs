@@ -58,11 +58,11 @@ namespace DaldeVel.Manager {
 		public T GetElement<T>(string file, string key = "") {
 			// The file and key join into one dotted path: "balancing" and "general.height" give
 			// "balancing.general.height". An empty key reads the whole file entry.
-			string key2 = string.Format("{0}.{1}", file, key);
+			string path = string.Format("{0}.{1}", file, key);
 			if (key.Equals(string.Empty)) {
-				key2 = file;
+				path = file;
 			}
-			return data.GetElement<T>(key2);
+			return data.GetElement<T>(path);
 		}
 
 		/// <summary>
@@ -71,11 +71,11 @@ namespace DaldeVel.Manager {
 		/// <param name="file">File.</param>
 		/// <param name="key">Key.</param>
 		public bool Contains(string file, string key = "") {
-			string key2 = string.Format("{0}.{1}", file, key);
+			string path = string.Format("{0}.{1}", file, key);
 			if (key.Equals(string.Empty)) {
-				key2 = file;
+				path = file;
 			}
-			return data.ContainsElement(key2);
+			return data.ContainsElement(path);
 		}
 
 		public Vector3 GetVector(string file, string key) {

@@ -43,7 +43,7 @@ namespace DaldeVel.Manager
             if (currentAppVersion.Equals(appversion))
                 return false;
 
-            // The count rises on every call that returns false, so the sixth call can prompt at
+            // The count rises on every call that returns false, so the seventh call can prompt at
             // the earliest.
             if (showCount > 5)
             {
@@ -71,15 +71,12 @@ namespace DaldeVel.Manager
         {
             if (ShouldShowRatePopup())
             {
-                ClickDelegate onclickCancel = null;
-                ClickDelegate onclickOk = null;
-
-                onclickCancel = (go) =>
+                ClickDelegate onclickCancel = (go) =>
                 {
 
                 };
 
-                onclickOk = (go) =>
+                ClickDelegate onclickOk = (go) =>
                 {
                     Rate();
                 };

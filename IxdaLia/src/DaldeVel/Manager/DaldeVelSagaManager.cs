@@ -35,7 +35,7 @@ namespace DaldeVel.Manager
 				// every read.
 				if (currentUser == null)
 				{
-					currentUser = (DaldeVelSagaSocialFacade.GetLocalPlayerAvatar());
+					currentUser = DaldeVelSagaSocialFacade.GetLocalPlayerAvatar();
 				}
 
 				this.currentUser.Score = DaldeVelLoadSaveManager.Singleton.GetLastLevel();
@@ -120,13 +120,13 @@ namespace DaldeVel.Manager
 			// Lives never go below zero.
 			int nextlife = Mathf.Max(currentLife - 1, 0);
 
-			double minutesPast = this.GetTimeLeftNextLife().TotalMinutes;
+			double minutesLeft = this.GetTimeLeftNextLife().TotalMinutes;
 			double rechargeTime = this.GetRechargeInterval(nextlife);
 
 			// Keeps the countdown already made toward the next life, capped at a full interval.
 			// Example: 7 minutes left with a 20-minute interval stores now minus 13, so the next
 			// life still comes in 7 minutes.
-			double adjust = Math.Min(minutesPast, rechargeTime);
+			double adjust = Math.Min(minutesLeft, rechargeTime);
 
 			string key = "saga.lifesystem.lastRecharge";
 
@@ -164,9 +164,7 @@ namespace DaldeVel.Manager
 			int currentLife = this.GetCurrentLife();
 			int rechargeInterval = this.GetRechargeInterval(currentLife);
 			DateTime nextLife = lastLifeReceived.AddMinutes(rechargeInterval);
-			TimeSpan result = nextLife - DateTime.Now;
-
-			return result;
+			return nextLife - DateTime.Now;
 		}
 
 		private int GetCurrentLife ()
@@ -182,8 +180,7 @@ namespace DaldeVel.Manager
 
 		private void SetCurrentLife (int currentLife)
 		{
-			string key = "saga.lifesystem.life";
-			DaldeVelLoadSaveManager.Singleton.SetElement<int>(key, currentLife);
+			DaldeVelLoadSaveManager.Singleton.SetElement<int>("saga.lifesystem.life", currentLife);
 		}
 
 		private void CheckNextLife ()
@@ -249,8 +246,7 @@ namespace DaldeVel.Manager
 			// Counts above life.max share the interval at index life.max, so the table must have
 			// entries 0 through life.max.
 			int lastIndex  	 = Mathf.Min(maxLife,currentLife);
-			int result = DaldeVelConstantsManager.Singleton.GetElement<int>("saga", string.Format("life.rechargeTimes.{0}", lastIndex));
-			return result;
+			return DaldeVelConstantsManager.Singleton.GetElement<int>("saga", string.Format("life.rechargeTimes.{0}", lastIndex));
 		}
 
 

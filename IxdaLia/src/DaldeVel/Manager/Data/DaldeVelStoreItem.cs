@@ -12,7 +12,7 @@ namespace DaldeVel.Manager.Data{
 /// DaldeVel sale for store item.
 /// </summary>
 	public class DaldeVelStoreItemSale {
-		private string dropRate;
+		private string displayText;
 
 		/*================================================*/
 		/* Class constructor                              */
@@ -31,8 +31,8 @@ namespace DaldeVel.Manager.Data{
 		/* [DisplayText] - Accesors for elements above.   */
 		/*================================================*/
 		public string DisplayText {
-			get { return dropRate; }
-			set { dropRate = value; }
+			get { return displayText; }
+			set { displayText = value; }
 		}
 	}
 
@@ -71,7 +71,7 @@ namespace DaldeVel.Manager.Data{
 		private bool onetime;
 		private string onetimeID;
 
-		private bool isCoinIAP;
+		private bool isConsumableIAP;
 
 		//Period and Sale
 		private DaldeVelStoreItemPeriod period;
@@ -321,10 +321,10 @@ namespace DaldeVel.Manager.Data{
         public int CurrentTier {
             get {
                 int index = -1;
-                int xp = DaldeVelLoadSaveManager.Singleton.GetRPGLevel();
+                int playerLevel = DaldeVelLoadSaveManager.Singleton.GetRPGLevel();
                 if (tiers != null) {
                     for (int i = 0; i < tiers.Length; i++) {
-                        if (xp >= tiers[i]) {
+                        if (playerLevel >= tiers[i]) {
                             index = i;
                         }
                     }
@@ -344,8 +344,8 @@ namespace DaldeVel.Manager.Data{
 		}
 
 		public bool IsConsumableIAP {
-			get { return isCoinIAP; }
-			set { isCoinIAP = value; }
+			get { return isConsumableIAP; }
+			set { isConsumableIAP = value; }
 		}
 
 		/// <summary>
