@@ -35,7 +35,7 @@ namespace IxdaLia.GUI.Game
             sprite.spriteName = spriteName;
 
 
-            // Scale grows only from four digits up. Example: 5000 gives log10 of about 3.7, minus
+            // Scale grows only above 100. Example: 5000 gives log10 of about 3.7, minus
             // 1 is 2.7; any score up to 100 stays at 1. A score of 0 gives negative infinity, and
             // Max turns that into 1.
             float scaleMod = Mathf.Max(1, Mathf.Log10(Mathf.Abs(score)) - 1);

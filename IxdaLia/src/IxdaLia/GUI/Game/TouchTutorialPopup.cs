@@ -44,11 +44,11 @@ namespace IxdaLia.GUI.Game
             switch (currentType)
             {
                 case TouchTutorialType.DIVE:
-                    var predictedTime = 5;
+                    var predictedFrames = 5;
                     float predictedXPos = car.transform.position.x;
                     // Looks ahead five frames of motion at the current frame time, not five
                     // seconds.
-                    predictedXPos += car.rigidbody.velocity.x * predictedTime * Time.deltaTime;
+                    predictedXPos += car.rigidbody.velocity.x * predictedFrames * Time.deltaTime;
 
                     float predictedAngle = TerrainBehaviour.Current.GetAngle(predictedXPos);
                     // A positive DeltaAngle from the slope angle to 0 picks the active dive hint.
@@ -74,7 +74,7 @@ namespace IxdaLia.GUI.Game
         public void UpdateData(TouchTutorialType type, bool enable)
         {
             // NONE always disables the component, whatever enable says.
-            this.enabled = type != TouchTutorialType.NONE ? enable : false;
+            this.enabled = type != TouchTutorialType.NONE && enable;
             currentType = this.enabled ? type : TouchTutorialType.NONE;
 
             // Calls Update directly so the hints refresh at once, even when the component has just

@@ -22,21 +22,21 @@ namespace IxdaLia.GUI.SelectCharacter
 	    {
             UIButton button = GetComponent<UIButton>();
             // Requires the button's tweenTarget to carry a UISprite, which gets the row's sprite.
-            UISprite tween = button.tweenTarget.GetComponent<UISprite>();
+            UISprite targetSprite = button.tweenTarget.GetComponent<UISprite>();
 		    var data = GameManager.Character;
 			if(isChest)
 			{
 				button.isEnabled = row != data.CurrentChest;
 				selected.enabled = row == data.CurrentChest;
-                tween.spriteName = GameManager.GameInfo.GetChest(row);
+                targetSprite.spriteName = GameManager.GameInfo.GetChest(row);
             }
 			else
 			{
 				button.isEnabled = row != data.CurrentLegs;
 				selected.enabled = row == data.CurrentLegs;
-                tween.spriteName = GameManager.GameInfo.GetLegs(row);
+                targetSprite.spriteName = GameManager.GameInfo.GetLegs(row);
             }
-            tween.MakePixelPerfect();
+            targetSprite.MakePixelPerfect();
 	    }
 	}
 }

@@ -52,7 +52,7 @@ namespace IxdaLia.GUI.SelectLevel
 			    {
 			        if(i>stars)
                     {
-			            var star = transform.Find(("LevelContainer/StarContainer/Star" + i)).GetComponent<UISprite>();
+			            var star = transform.Find("LevelContainer/StarContainer/Star" + i).GetComponent<UISprite>();
 			            star.enabled = false;
                     }
 			    }

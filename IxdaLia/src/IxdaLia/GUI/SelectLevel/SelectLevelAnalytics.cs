@@ -25,10 +25,10 @@ namespace IxdaLia.GUI.SelectLevel
 
 		private static void Log(Data.LevelInfo level)
 		{
-			var nextWorld = GameManager.CurrentWorld;
+			var currentWorld = GameManager.CurrentWorld;
 			Data.LevelInfo nextLockedLevel = null;
 			// The first locked level in list order is reported, or "none" when all are unlocked.
-			foreach(var lvl in nextWorld.levels)
+			foreach(var lvl in currentWorld.levels)
 			{
 				if(!lvl.IsUnlocked)
 				{

@@ -32,8 +32,8 @@ namespace IxdaLia.GUI.SelectWorld {
 			
 			// worldId is zero-based, so the name shows it one-based and padded to two digits, e.g.
 			// worldId 4 gives "World 05".
-			var worldId = string.Format("{0:00}", info.worldId + 1);
-			name = string.Format("World {0}", worldId);
+			var worldNumber = string.Format("{0:00}", info.worldId + 1);
+			name = string.Format("World {0}", worldNumber);
 			
 			
 			locked = info.isComingSoon || !info.IsUnlocked;

@@ -27,22 +27,22 @@ namespace IxdaLia.GUI.SelectWorld {
 			
 			foreach (var info in GameManager.GameInfo.worlds) {
 
-				var itemObj = target.transform.AddChild<WorldItemBehaviour>(prefab);
+				var item = target.transform.AddChild<WorldItemBehaviour>(prefab);
 				
 				// Per-world save key that records whether the unlock was already shown once.
-				var lastUnlocked = string.Format(WORLD_UNLOCKED, info.worldId);
+				var unlockShownKey = string.Format(WORLD_UNLOCKED, info.worldId);
 				var isUnlocked = DaldeVel.Manager.DaldeVelLoadSaveManager.Singleton.IsWorldUnlocked(info.worldId);		
 				
 				// first time world is unlocked
-				if (isUnlocked && !LoadSaveManager.GetOrDefault<bool>(lastUnlocked, false)) {
+				if (isUnlocked && !LoadSaveManager.GetOrDefault<bool>(unlockShownKey, false)) {
 					// Marked as seen at once, so the unlock animation plays only on the first
 					// visit after unlocking.
-					LoadSaveManager.Set(lastUnlocked, true);
+					LoadSaveManager.Set(unlockShownKey, true);
 					// If more than one world is newly unlocked, the last one in the list wins.
 					world = info;
 				}
 				
-				itemObj.SetWorldInfo(info, world == info);
+				item.SetWorldInfo(info, world == info);
 			}				
 					
 			target.Reposition();			

@@ -30,7 +30,7 @@ namespace IxdaLia.GUI.Game.WinPopup
 		private void Awake()
 		{
 			// Sample the first frame so the popup starts in its initial pose before any play.
-			base.animation.SampleAt(0f);
+			animation.SampleAt(0f);
 		}
 
 		protected override IEnumerator OnShow()
