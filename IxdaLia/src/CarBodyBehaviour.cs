@@ -1,5 +1,6 @@
 using UnityEngine;
 using IxdaLia.Manager;
+using IxdaLia.Game.Car;
 
 public class CarBodyBehaviour : MonoBehaviour {
 
@@ -9,7 +10,7 @@ public class CarBodyBehaviour : MonoBehaviour {
 	public Vector2 headPosition;
 	
 	void Start () {
-		animationTarget.Play("moving");
+		animationTarget.Play(CarConstants.ANIM_BODY_MOVING);
 		// The car colour comes from the current character.
 		tintTarget.material.color = GameManager.Character.GetCarColor();
 	}

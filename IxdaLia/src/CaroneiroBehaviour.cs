@@ -29,7 +29,7 @@ public class CaroneiroBehaviour : MonoBehaviour
         goodbye = false;
         if(anim)
         {
-            anim.Play("idle");
+            anim.Play(CaroneiroConstants.ANIM_IDLE);
         }
     }
 
@@ -52,7 +52,7 @@ public class CaroneiroBehaviour : MonoBehaviour
             model.localScale = Vector3.Scale(model.localScale, new Vector3(-1, 1, 1));
             if(anim)
             {
-                anim.Play("goodbye");
+                anim.Play(CaroneiroConstants.ANIM_GOODBYE);
             }
         }
     }
@@ -65,7 +65,7 @@ public class CaroneiroBehaviour : MonoBehaviour
             // and can still be hit.
             if(CarBehaviour.Current.OnCaroneiroEnter(headPrefab, particlePrefab))
             {
-                (GameSceneManager.Current as GameSceneManager).OnEncouterCaroneiro(this);
+                GameSceneManager.Current.OnEncouterCaroneiro(this);
                 // The model is hidden instead of destroyed, so Update keeps running and later
                 // removes the object off screen.
                 model.gameObject.SetActive(false);

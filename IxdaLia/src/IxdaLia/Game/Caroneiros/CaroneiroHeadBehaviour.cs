@@ -10,7 +10,7 @@ namespace IxdaLia.Game.Caroneiros
             Animation anim = transform.Find("model").animation;
             if(anim)
             {
-                anim.Play("idle");
+                anim.Play(CaroneiroConstants.ANIM_HEAD_IDLE);
             }
         }
     }
