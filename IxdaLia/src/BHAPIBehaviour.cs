@@ -17,9 +17,9 @@ using DaldeVel.Manager;
         /// Unity passes true when the app pauses, so the default language loads on resume, not on
         /// pause.
         /// </summary>
-        void OnApplicationPause(bool focus)
+        void OnApplicationPause(bool paused)
         {
-            if (!focus)
+            if (!paused)
             {
                 DaldeVelLocalizationManager.Singleton.LoadDefaultLanguage();
             }

@@ -80,8 +80,8 @@ using DaldeVel.Manager;
 			resp ["evid"] = eventID;
 			resp ["evcl"] = "GAME";
             resp["asku"] = DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "MOBAGE.ANDROID.AppID");
-			// Milliseconds since 1970-01-01 UTC, at 10000 ticks a millisecond.
-			resp ["evts"] = string.Format ("{0}", (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / 10000);
+			// Milliseconds since 1970-01-01 UTC.
+			resp ["evts"] = string.Format ("{0}", (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).Ticks / TimeSpan.TicksPerMillisecond);
 
             // Keys are copied first because the Hashtable cannot be written to while its keys are
             // being enumerated.

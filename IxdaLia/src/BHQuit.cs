@@ -81,14 +81,14 @@ public class BHQuit
         if (BHQuit.Singleton.Count == 0)
         {
             // data
-            one_dialog drinkTextElement = DaldeVelConstantsManager.Singleton.GetData<one_dialog>().First(x => x.name == id);
+            one_dialog dialog = DaldeVelConstantsManager.Singleton.GetData<one_dialog>().First(x => x.name == id);
 
             // title
-            string title = drinkTextElement.title.Localize();
+            string title = dialog.title.Localize();
             //message
-            string message = drinkTextElement.message.Localize();
+            string message = dialog.message.Localize();
 
-            string ok = drinkTextElement.ok.Localize();
+            string ok = dialog.ok.Localize();
 
             if (code != null)
             {

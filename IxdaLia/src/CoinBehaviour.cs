@@ -62,7 +62,7 @@ public class CoinBehaviour : MonoBehaviour
             {
                 particlePrefab.Instantiate(car.transform.position);
             }
-            (GameSceneManager.Current as GameSceneManager).OnGetCoin(1);
+            GameSceneManager.Current.OnGetCoin(1);
             Destroy(gameObject);
         }
     }

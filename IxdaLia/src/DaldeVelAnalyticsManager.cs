@@ -142,8 +142,8 @@ public class DaldeVelAnalyticsManager : MonoBehaviour {
 		}
 	}
 
-	private void OnApplicationPause(bool focus) {
-		if (!focus) {
+	private void OnApplicationPause(bool paused) {
+		if (!paused) {
 			RegisterStartSession();
 		} else {
 			RegisterEndSession(true);

@@ -99,8 +99,7 @@ public class DaldeVelSagaSocialFacade
 							friend.Name = score.GetElement<String>("user.name");
 							friend.Id = score.GetElement<String>("user.id");
 							friend.IsOnline = true;
-							Int32 userScore = score.GetElement<Int32>("score");
-							friend.Score = userScore;
+							friend.Score = score.GetElement<Int32>("score");
 							if (!IsPlayerID(friend.Id))
 							{
 								worldList[friend.World].Add(friend);
@@ -148,8 +147,7 @@ public class DaldeVelSagaSocialFacade
 							friend.Name = score.GetElement<String>("user.name");
 							friend.Id = score.GetElement<String>("user.id");
 							friend.IsOnline = true;
-							Int32 userScore = score.GetElement<Int32>("score");
-							friend.Score = userScore;
+							friend.Score = score.GetElement<Int32>("score");
 							if (friend.World == world && !IsPlayerID(friend.Id))
 							{
 								worldLevelList[friend.Level].Add(friend);
@@ -206,8 +204,7 @@ public class DaldeVelSagaSocialFacade
 		user.Id = String.Empty;
 		user.Name = String.Empty;
 		user.IsOnline = false;
-		Int32 score = DaldeVelLoadSaveManager.Singleton.GetLastLevel();
-		user.Score = score;
+		user.Score = DaldeVelLoadSaveManager.Singleton.GetLastLevel();
 
 		return user;
 	}
@@ -226,8 +223,7 @@ public class DaldeVelSagaSocialFacade
 						user.Name = d.GetElement<String>("name");
 						user.Id = d.GetElement<String>("id");
 						user.IsOnline = true;
-						Int32 score = DaldeVelLoadSaveManager.Singleton.GetLastLevel();
-						user.Score = score;
+						user.Score = DaldeVelLoadSaveManager.Singleton.GetLastLevel();
 
 						if (success != null)
 						{
@@ -318,21 +314,21 @@ public class DaldeVelSagaSocialFacade
 	{
 		Int32 lastLevel = Mathf.Max(score-1, 0);
 		Int32 world = 0;
-		Int32 n = DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", "worlds").Count;
+		Int32 worldCount = DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", "worlds").Count;
 		foreach (Hashtable world_iter in DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", "worlds"))
 		{
-			Int32 l = (world_iter as Hashtable).GetElement<ArrayList>("levels").Count;
-			if(lastLevel >= l)
+			Int32 levelCount = world_iter.GetElement<ArrayList>("levels").Count;
+			if(lastLevel >= levelCount)
 			{
-				lastLevel -= l;
+				lastLevel -= levelCount;
 				world++;
 
 				// Past the last world the result is clamped to its final level. With 20 + 15
 				// levels, score 40 gives [1, 14].
-				if(world == n)
+				if(world == worldCount)
 				{
-					world = n-1;
-					lastLevel = (l-1);
+					world = worldCount-1;
+					lastLevel = (levelCount-1);
 				}
 			}
 			else
@@ -417,7 +413,6 @@ public class DaldeVelSagaSocialFacade
 							if (success != null)
 							{
 								List<DaldeVelAvatar> friends = new List<DaldeVelAvatar>();
-								Int32 count = 0;
 
 								Debug.Log(DaldeVel.JSONParser.MiniJsonExtensions.toJson(o as Hashtable));
 
@@ -578,8 +573,7 @@ public class DaldeVelSagaSocialFacade
 								friend.Name = score.GetElement<String>("user.name");
 								friend.Id = score.GetElement<String>("user.id");
 								friend.IsOnline = true;
-								Int32 userScore = score.GetElement<Int32>("score");
-								friend.Score = userScore;
+								friend.Score = score.GetElement<Int32>("score");
 
 								Debug.Log("A "+friend.Score+" "+DaldeVelLoadSaveManager.Singleton.GetLastLevel());
 

@@ -14,7 +14,7 @@ public class EndGateBehaviour : MonoBehaviour
         if(CarBehaviour.Current.transform.position.x >= EndDistance)
         {
 
-            (GameSceneManager.Current as GameSceneManager).OnFinishLevel();
+            GameSceneManager.Current.OnFinishLevel();
             // Destroys only this component, not the gate, so OnFinishLevel is called once.
             Destroy(this);
         }

@@ -187,8 +187,8 @@ public class GameSceneManager : SceneManager
 		// 15, of which 5 is bonus and 10 is shown as base.
 		if(modifier > 1f)
 		{
-			int total = Mathf.FloorToInt(amount * (modifier - 1f));
-			accumulatedBonus += total;
+			int bonus = Mathf.FloorToInt(amount * (modifier - 1f));
+			accumulatedBonus += bonus;
 			carOverhead.AddScore(accumulatedScore - accumulatedBonus, null);
 			carOverhead.AddBonusScore(accumulatedBonus, biscuitBonusSprite);
 		}

@@ -156,8 +156,8 @@ using DaldeVel.Manager.Data;
 		public void InitializeFlurry()
         {
             // A missing key yields an empty value, and BHFlurry then stays inert.
-            var flurryAPI = DaldeVelConstantsManager.Singleton.GetElement<string>("BHFlurry", "ANDROID.ID");
-            BHFlurry.Singleton.Initialize(flurryAPI);
+            var flurryApiKey = DaldeVelConstantsManager.Singleton.GetElement<string>("BHFlurry", "ANDROID.ID");
+            BHFlurry.Singleton.Initialize(flurryApiKey);
 		}
 		
 		public void InitializePlaytomic()

@@ -60,7 +60,7 @@ public class SpawnerBehaviour : LoadingBehaviour
 
     void Update()
     {
-        // A level with no spawnpoints spawns nothing at all, tutorial markers included.
+        // Nothing spawns before OnLoad has read the level's spawnpoints.
         if(loaded && Running && spawnpoints != null)
         {
             SpawnAll();

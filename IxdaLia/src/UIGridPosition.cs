@@ -20,7 +20,7 @@ public class UIGridPosition : MonoBehaviour {
 		axis1 = axis2 = grid.transform.GetChildCount();
 		
 		if (grid.maxPerLine > 0) {
-			axis1 = Mathf.Min(axis1, (float)grid.maxPerLine);
+			axis1 = Mathf.Min(axis1, grid.maxPerLine);
 			// With maxPerLine 3 and 7 children, axis1 is 3 columns and axis2 is 3 rows.
 			axis2 = Mathf.Ceil(axis2 / grid.maxPerLine);
 		}
