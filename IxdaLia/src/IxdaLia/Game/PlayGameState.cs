@@ -50,32 +50,32 @@ namespace IxdaLia.Game
         public override void OnFinishLevel()
         {
             VictoryCondition vc = IxdaLia.Manager.GameManager.CurrentLevel.victoryCondition;
-            bool v = true;
+            bool won = true;
             // With no condition or NONE, finishing always wins.
             if(vc != null && vc.type != VictoryConditionType.NONE)
             {
                 switch(vc.type)
                 {
                     case VictoryConditionType.GET_HIKER:
-                        v = Entity.EncounteredCaroneiros.FindIndex((CaroneiroType type) => type == vc.AsCaroneiroType) != -1;
+                        won = Entity.EncounteredCaroneiros.FindIndex((CaroneiroType type) => type == vc.AsCaroneiroType) != -1;
                         break;
                     case VictoryConditionType.HIKER_COUNT:
-                        v = Entity.EncounteredCaroneiros.Count >= vc.AsInt;
+                        won = Entity.EncounteredCaroneiros.Count >= vc.AsInt;
                         break;
                     case VictoryConditionType.SCORE_COUNT:
-                        v = Entity.Score >= vc.AsInt;
+                        won = Entity.Score >= vc.AsInt;
                         break;
                     case VictoryConditionType.COIN_COUNT:
-                        v = Entity.Coins >= vc.AsInt;
+                        won = Entity.Coins >= vc.AsInt;
                         break;
                     case VictoryConditionType.TIME_LIMIT:
                         // Same limit that Update enforces, checked again at the gate.
-                        v = Entity.ElapsedTime <= vc.AsFloat;
+                        won = Entity.ElapsedTime <= vc.AsFloat;
                         break;
                 }
             }
             BaseGameState nextState;
-            if(v) nextState = new WinGameState();
+            if(won) nextState = new WinGameState();
             else nextState = new LoseGameState();
 
             StateMachine.ChangeState(nextState);

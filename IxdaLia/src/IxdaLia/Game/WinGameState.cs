@@ -17,9 +17,9 @@ namespace IxdaLia.Game
 			CameraBehaviour.Current.FSM.ChangeState(null);
 			GameSceneManager.Current.UpdateTutorial(GUI.Game.TouchTutorialType.NONE, false);
 
-			GameManager.FinishLevel(((GameSceneManager) GameSceneManager.Current).GetStars());
+			GameManager.FinishLevel(GameSceneManager.Current.GetStars());
 			// Coins are added to the saved total only on a win.
-			GameManager.Coins += ((GameSceneManager) GameSceneManager.Current).Coins;
+			GameManager.Coins += GameSceneManager.Current.Coins;
 
 			Entity.winPopup.DidWin = true;
 			Entity.winPopup.Show();

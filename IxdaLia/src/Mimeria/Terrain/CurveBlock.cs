@@ -214,7 +214,7 @@ namespace Mimeria.Terrain
 		{
 			List<Vector2> joint = new List<Vector2>();
 
-			float time = prevAngle;
+			float angle = prevAngle;
 			Vector2 currentPos = Vector2.zero;
 
 			// add first point
@@ -222,11 +222,11 @@ namespace Mimeria.Terrain
 
 			// Steps of ANGLE_STEP degrees until the next block's start angle is reached. For
 			// example, -60 to 45 takes 21 steps.
-			while (Mathf.DeltaAngle(time, nextAngle) != 0f)
+			while (Mathf.DeltaAngle(angle, nextAngle) != 0f)
 			{
-				time = Mathf.MoveTowardsAngle(time, nextAngle, ANGLE_STEP);
+				angle = Mathf.MoveTowardsAngle(angle, nextAngle, ANGLE_STEP);
 				
-				Vector2 diff = new Vector2(Mathf.Cos(time * Mathf.Deg2Rad), Mathf.Sin(time * Mathf.Deg2Rad));
+				Vector2 diff = new Vector2(Mathf.Cos(angle * Mathf.Deg2Rad), Mathf.Sin(angle * Mathf.Deg2Rad));
 
 				// Scales each step so x advances exactly 1. For example, at 45 degrees the step
 				// becomes (1,1).

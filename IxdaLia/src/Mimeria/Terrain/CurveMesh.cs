@@ -248,8 +248,8 @@ namespace Mimeria.Terrain
 					float endAngle = 0f;
 					if (lastBlock.pointCount >= 2)
 					{
-						Vector2 diffStart = lastBlock[-1] - lastBlock[-2];
-						endAngle = Mathf.Atan2(diffStart.y, diffStart.x);
+						Vector2 diffEnd = lastBlock[-1] - lastBlock[-2];
+						endAngle = Mathf.Atan2(diffEnd.y, diffEnd.x);
 					}
 
 					// add points

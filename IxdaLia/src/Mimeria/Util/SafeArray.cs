@@ -77,9 +77,9 @@ namespace Mimeria.Util
 		/// <summary>
 		/// Hands out the wrapped array itself, so writes to it show through this struct.
 		/// </summary>
-		public static implicit operator T[](SafeArray<T> ba)
+		public static implicit operator T[](SafeArray<T> safeArray)
 		{
-			return ba.array;
+			return safeArray.array;
 		}
 	}
 }

@@ -4,7 +4,7 @@ using IxdaLia.Game.Camera;
 
 namespace IxdaLia.Game.Car {
 	/// <summary>
-	/// Entry state for the car when the level starts.
+	/// State for the car once the level ends: it drives on past the camera's view, then idles.
 	/// </summary>
 	public class CarAutoMoveState : CarMovingState {
 

@@ -133,7 +133,7 @@ namespace IxdaLia.Game.Car {
 
 				// accelerando
 				if (angleDif < Entity.angleCutoff) {
-					var accel = (Vector3) (Entity.CurveAngle.AngleToVector2() * Entity.acceleration);
+					var accel = Entity.CurveAngle.AngleToVector2() * Entity.acceleration;
 					Entity.rigidbody.AddForce(accel, ForceMode.Acceleration);
 				}
 				else {

@@ -20,7 +20,7 @@ namespace IxdaLia.Game.Parallax
 		{
 			Rect bounds = cam.CurrentBounds;
 			// Scale matches the current camera bounds so the tile fills the view.
-			return new Vector3(bounds.width, bounds.height);
+			return new Vector2(bounds.width, bounds.height);
 		}
 	}
 }

@@ -57,11 +57,11 @@ namespace IxdaLia.Game.Parallax
 	
 		private void Replicate(float x)
 		{
-			Transform replicate = transform.Instantiate();
-			replicate.parent = transform.parent;
-			replicate.localPosition = new Vector3(x, 0);
+			Transform copy = transform.Instantiate();
+			copy.parent = transform.parent;
+			copy.localPosition = new Vector3(x, 0);
 		
-			LayerMesh rep = replicate.GetComponent<LayerMesh>();
+			LayerMesh rep = copy.GetComponent<LayerMesh>();
 			rep.UpdateScale();
 			// The copy's own LayerMesh is removed so it does not replicate again.
 			UnityEngine.Object.Destroy(rep);

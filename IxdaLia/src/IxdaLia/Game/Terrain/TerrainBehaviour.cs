@@ -11,7 +11,7 @@ namespace IxdaLia.Game.Terrain
 	public class TerrainBehaviour : LoadingBehaviour
 	{
 		private static TerrainBehaviour _current;
-		public static new TerrainBehaviour Current
+		public static TerrainBehaviour Current
 		{
 			get
 			{
@@ -117,12 +117,12 @@ namespace IxdaLia.Game.Terrain
 				hillpoints = level.hillpoints;
 				bounds = level.bounds;
 				
-				Rect camBounds = CameraBehaviour.Current.MinBounds;
-				Rect camProjBounds = CameraBehaviour.Current.MaxBounds;
+				Rect minCamBounds = CameraBehaviour.Current.MinBounds;
+				Rect maxCamBounds = CameraBehaviour.Current.MaxBounds;
 				
 				// Texture repeat width in world units scales its pixel width by world units per
 				// screen pixel.
-				float textureAspect = world.terrainTex.width / (float)Screen.width * camProjBounds.width;
+				float textureWidth = world.terrainTex.width / (float)Screen.width * maxCamBounds.width;
 				
 				// The mesh is kept in the mesh field, which destroys it when replaced or disabled, and
 				// handed to roadSegment.
@@ -135,8 +135,8 @@ namespace IxdaLia.Game.Terrain
 				int[] tris = new int[(hillpoints.Length - 1) * 4 * 3];
 				for(int i = 0; i < hillpoints.Length; i++)
 				{
-					SetVertex(verts, i, camBounds.height, camProjBounds.height);
-					SetUV(uvs, i, textureAspect);
+					SetVertex(verts, i, minCamBounds.height, maxCamBounds.height);
+					SetUV(uvs, i, textureWidth);
 					if(i > 0)
 					{
 						SetTriangle(tris, i);

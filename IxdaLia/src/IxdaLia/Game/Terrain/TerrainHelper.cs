@@ -17,31 +17,31 @@ namespace IxdaLia.Game.Terrain
 				return;
 			}
 			
-			int sup;
-			int inf = 0;
-			while(inf + 1 < hillpoints.Length && hillpoints[++inf].x < at);
-			sup = Mathf.Max(inf - 1, 0);
+			int prev;
+			int next = 0;
+			while(next + 1 < hillpoints.Length && hillpoints[++next].x < at);
+			prev = Mathf.Max(next - 1, 0);
 			
 			// Only a single point reaches here; the result is its height and a flat angle.
-			if(sup == inf)
+			if(prev == next)
 			{
-				height = hillpoints[inf].y;
+				height = hillpoints[next].y;
 				angle = 0f;
 				return;
 			}
 			
-			float width = hillpoints[inf].x - hillpoints[sup].x;
-			float delta = hillpoints[inf].y - hillpoints[sup].y;
+			float width = hillpoints[next].x - hillpoints[prev].x;
+			float delta = hillpoints[next].y - hillpoints[prev].y;
 			
 			// Points sharing an x take the later point's height to avoid dividing by zero.
 			if(width > 0)
 			{
-				float p = (at - hillpoints[sup].x) / width;
-				height = Mathf.Lerp(hillpoints[sup].y, hillpoints[inf].y, p);
+				float p = (at - hillpoints[prev].x) / width;
+				height = Mathf.Lerp(hillpoints[prev].y, hillpoints[next].y, p);
 			}
 			else
 			{
-				height = hillpoints[inf].y;
+				height = hillpoints[next].y;
 			}
 			// Angle in degrees within [0, 360): a downward slope of -45 becomes 315.
 			angle = Mathf.Repeat(Mathf.Atan2(delta, width) * Mathf.Rad2Deg, 360f);

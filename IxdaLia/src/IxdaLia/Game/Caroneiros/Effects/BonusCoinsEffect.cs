@@ -32,10 +32,10 @@ namespace IxdaLia.Game.Caroneiros.Effects
 				if(prefab != null)
 				{
 				    Vector2 target = car.transform.position;
-				    Vector2 nrmVel = car.rigidbody.velocity;
+				    Vector2 vel = car.rigidbody.velocity;
 				    // The angle of the velocity gives a unit vector; a zero velocity gives angle
 				    // 0, which points along +x.
-				    float angle = Mathf.Atan2(nrmVel.y, nrmVel.x);
+				    float angle = Mathf.Atan2(vel.y, vel.x);
 				    Vector2 dir = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle));
                     // E.g. velocity (3,4) and coinDistance 5 puts the coin 3 right and 4 up from
                     // the car.

@@ -41,7 +41,7 @@ namespace IxdaLia.Game.Caroneiros.Effects
         public void StopEffect()
         {
             this.End();
-            ((GameSceneManager) GameSceneManager.Current).CurrentEffect = null;
+            GameSceneManager.Current.CurrentEffect = null;
             car.OnCaroneiroExit();
             Destroy(gameObject);
         }

@@ -17,7 +17,7 @@ namespace IxdaLia.Game.Caroneiros.Effects
 		public override void End()
 		{
 			// If another state has replaced floating, reverting would undo that state instead.
-			if((car.FSM.CurrentState as CarFloatingState) != null)
+			if(car.FSM.CurrentState is CarFloatingState)
 			car.FSM.RevertToPreviousState();
 		}			
 	}

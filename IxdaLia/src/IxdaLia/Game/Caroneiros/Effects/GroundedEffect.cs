@@ -17,7 +17,7 @@ namespace IxdaLia.Game.Caroneiros.Effects
 		{
 			base.End();
 			// Reverts only while the grounded state is still current.
-			if((car.FSM.CurrentState as CarGroundedState) != null)
+			if(car.FSM.CurrentState is CarGroundedState)
 			car.FSM.RevertToPreviousState();
 		}	
 	}

@@ -33,7 +33,7 @@ namespace IxdaLia.Game.Caroneiros.Effects
 		
 		public override void End()
 		{
-			if((car.FSM.CurrentState as CarFloatingState) != null)
+			if(car.FSM.CurrentState is CarFloatingState)
 			{
 				car.FSM.RevertToPreviousState();
 			}
